@@ -1,6 +1,7 @@
 using System;
 using System.Configuration;
 using AlraDex.Data;
+using Word = Microsoft.Office.Interop.Word;
 
 
 

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
+using System.Configuration;
 using AlraDex.Data;
 
 namespace AlraDex.Data
@@ -11,10 +12,9 @@ namespace AlraDex.Data
     public class Generic
     {
        /// <summary>
-       /// Nothing in this class assigns the field, so ConnectionString stays null unless it is set
-       /// elsewhere.
+       /// Read from the "ConnString" entry of the configuration, as the other data classes do.
        /// </summary>
-       private string myConn;
+       private string myConn = ConfigurationManager.ConnectionStrings["ConnString"].ConnectionString;
 
         /// <summary>
         /// This property retrieves the connection string used to connect to the database.
