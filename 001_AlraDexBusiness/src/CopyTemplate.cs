@@ -12,7 +12,7 @@ namespace AlraDex.Business
         public void copyToUserDir(string filePath, string fileName, string userDirName)
         {
             string userdirPath = AppDomain.CurrentDomain.BaseDirectory;
-            string strTempFile = Path.Combine(userdirPath, @"Users\" + userDirName + @"\" + fileName + ".doc");
+            string strTempFile = Path.Combine(userdirPath, "Users", userDirName, fileName + ".doc");
             File.Copy(filePath, strTempFile);
         }
     }

@@ -388,7 +388,7 @@ namespace AlraDex.Business
 
 		/// <summary>
 		/// Creates Destination\Foldername\FolderDepartment\ and returns that path with a trailing
-		/// backslash. Directory.CreateDirectory also creates any missing parent folders and does
+		/// separator. Directory.CreateDirectory also creates any missing parent folders and does
 		/// nothing if the folder already exists, so both branches give the same result.
 		/// </summary>
 		public string CheckFolderOrCreate(string Destination,string Foldername,string FolderDepartment)
@@ -396,21 +396,21 @@ namespace AlraDex.Business
 			string DestinationFinal = Foldername;			
 			try
 			{
-				if(!Directory.Exists(Destination+"\\"+Foldername+"\\"))
+				if(!Directory.Exists(Destination+Path.DirectorySeparatorChar+Foldername+Path.DirectorySeparatorChar))
 				{
-					Convert.ToString(Directory.CreateDirectory(Destination+"\\"+Foldername+"\\"));
-					DestinationFinal = Destination + "\\"+Foldername + "\\";
+					Convert.ToString(Directory.CreateDirectory(Destination+Path.DirectorySeparatorChar+Foldername+Path.DirectorySeparatorChar));
+					DestinationFinal = Destination + Path.DirectorySeparatorChar+Foldername + Path.DirectorySeparatorChar;
 					Destination = DestinationFinal;
 
-					Convert.ToString(Directory.CreateDirectory(Destination+"\\"+FolderDepartment+"\\"));
-					DestinationFinal = Destination + "\\"+FolderDepartment + "\\";					
+					Convert.ToString(Directory.CreateDirectory(Destination+Path.DirectorySeparatorChar+FolderDepartment+Path.DirectorySeparatorChar));
+					DestinationFinal = Destination + Path.DirectorySeparatorChar+FolderDepartment + Path.DirectorySeparatorChar;					
 
 					return DestinationFinal;					
 				}
 				else
 				{
-					Convert.ToString(Directory.CreateDirectory(Destination + "\\" +Foldername + "\\" + FolderDepartment + "\\"));
-					DestinationFinal = Destination+"\\"+Foldername+"\\"+FolderDepartment+"\\";					
+					Convert.ToString(Directory.CreateDirectory(Destination + Path.DirectorySeparatorChar +Foldername + Path.DirectorySeparatorChar + FolderDepartment + Path.DirectorySeparatorChar));
+					DestinationFinal = Destination+Path.DirectorySeparatorChar+Foldername+Path.DirectorySeparatorChar+FolderDepartment+Path.DirectorySeparatorChar;					
 
 					return DestinationFinal;					
 				}

@@ -28,7 +28,7 @@ namespace AlraDex.Business
                 // three parts throws, and the catch logs that.
                 names = objects.Split('.');
                 String usersRoot = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Users"));
-                xmlPath = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Users\\" + userDir + "\\" + names[2] + ".xml"));
+                xmlPath = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Users" + Path.DirectorySeparatorChar + userDir + Path.DirectorySeparatorChar + names[2] + ".xml"));
                 // The trailing separator stops a sibling folder such as Users2 from passing the
                 // prefix test.
                 String rootPrefix = usersRoot.EndsWith(Path.DirectorySeparatorChar.ToString()) ? usersRoot : usersRoot + Path.DirectorySeparatorChar;

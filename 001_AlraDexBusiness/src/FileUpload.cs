@@ -135,15 +135,15 @@ namespace AlraDex.Business
                 throw new ArgumentException("Invalid file name", "files");
             }
 
-            FileInfo resfolderPath = new FileInfo(Destination + "\\" + zipFileName + ".zip");
+            FileInfo resfolderPath = new FileInfo(Destination + Path.DirectorySeparatorChar + zipFileName + ".zip");
 
-            if (!Directory.Exists(Destination + "\\TempZipFile\\"))
+            if (!Directory.Exists(Destination + Path.DirectorySeparatorChar + "TempZipFile" + Path.DirectorySeparatorChar))
             {
-                Directory.CreateDirectory(Destination + "\\TempZipFile\\");
+                Directory.CreateDirectory(Destination + Path.DirectorySeparatorChar + "TempZipFile" + Path.DirectorySeparatorChar);
 
             }
 
-            string tempSource = Destination + "\\TempZipFile\\";
+            string tempSource = Destination + Path.DirectorySeparatorChar + "TempZipFile" + Path.DirectorySeparatorChar;
             string filepath = source + firstname;
             FileInfo destFile = new FileInfo(filepath);
 
@@ -166,7 +166,7 @@ namespace AlraDex.Business
                 // Every file already in TempZipFile is packed, including files left there from
                 // earlier runs.
                 string[] filenames = Directory.GetFiles(tempSource);
-                using (var s = new ZipOutputStream(File.Create(Destination + "\\" + zipFileName + ".zip")))
+                using (var s = new ZipOutputStream(File.Create(Destination + Path.DirectorySeparatorChar + zipFileName + ".zip")))
                 {
                     s.SetLevel(9);
                     byte[] buffer = new byte[4096];
@@ -190,7 +190,7 @@ namespace AlraDex.Business
                     s.Finish();
                     s.Close();
                 }
-                Directory.Delete(Destination + "\\TempZipFile\\", true);
+                Directory.Delete(Destination + Path.DirectorySeparatorChar + "TempZipFile" + Path.DirectorySeparatorChar, true);
             }
             catch (Exception )
             {

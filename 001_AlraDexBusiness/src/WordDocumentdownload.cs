@@ -105,16 +105,16 @@ namespace AlraDex.Business
 
             string Name = Destination;
             string[] BufferName;
-            BufferName = Name.Split('\\');
+            BufferName = Name.Split(Path.DirectorySeparatorChar);
             string FileName = BufferName[BufferName.Length - 1].ToString();
 
-            FileInfo zipFile = new FileInfo(Destination + "\\" + FileName + ".zip");
+            FileInfo zipFile = new FileInfo(Destination + Path.DirectorySeparatorChar + FileName + ".zip");
 
-            if (!(Directory.Exists(Destination + "\\TempZipFile\\")))
+            if (!(Directory.Exists(Destination + Path.DirectorySeparatorChar + "TempZipFile" + Path.DirectorySeparatorChar)))
             {
-                Directory.CreateDirectory(Destination + "\\TempZipFile\\");
+                Directory.CreateDirectory(Destination + Path.DirectorySeparatorChar + "TempZipFile" + Path.DirectorySeparatorChar);
             }
-            string temp = Destination + "\\TempZipFile\\";
+            string temp = Destination + Path.DirectorySeparatorChar + "TempZipFile" + Path.DirectorySeparatorChar;
             for (int i = 0; i < files.Length; i++)
             {
                 string t = source + files[i].ToString();
@@ -143,7 +143,7 @@ namespace AlraDex.Business
                 string[] filenames = Directory.GetFiles(temp);
 
                 using (ICSharpCode.SharpZipLib.Zip.ZipOutputStream s =
-                    new ICSharpCode.SharpZipLib.Zip.ZipOutputStream(File.Create(Destination + "\\" + FileName + ".zip")))
+                    new ICSharpCode.SharpZipLib.Zip.ZipOutputStream(File.Create(Destination + Path.DirectorySeparatorChar + FileName + ".zip")))
                 {
 
                     s.SetLevel(9); // 0 - store only to 9 - means best compression
@@ -174,7 +174,7 @@ namespace AlraDex.Business
                     s.Finish();
                     s.Close();
                 }
-                Directory.Delete(Destination + "\\TempZipFile\\", true);
+                Directory.Delete(Destination + Path.DirectorySeparatorChar + "TempZipFile" + Path.DirectorySeparatorChar, true);
             }
             catch (Exception ex)
             {
