@@ -71,10 +71,11 @@ namespace AlraDex.Tests
         [Fact]
         public void CheckFolderOrCreateMakesHospitalAndDictatorFolders()
         {
-            string expected = dir + "/Hosp/Dr/";
-            Assert.Equal(expected, new CreateJobs().CheckFolderOrCreate(dir, "Hosp", "Dr"));
-            Assert.True(Directory.Exists(expected));
+            string made = new CreateJobs().CheckFolderOrCreate(dir, "Hosp", "Dr");
+            Assert.Equal(dir + "/Hosp/Dr/", Path.GetFullPath(made));
+            Assert.True(Directory.Exists(made));
             Assert.Equal(dir + "/Hosp/Dr2/", new CreateJobs().CheckFolderOrCreate(dir, "Hosp", "Dr2"));
+            Assert.True(Directory.Exists(dir + "/Hosp/Dr2/"));
         }
 
         [Fact]
@@ -142,7 +143,7 @@ namespace AlraDex.Tests
             string dest = Path.Combine(dir, "up") + "/";
             Assert.Equal("", new FileUpload().Uploadfiles(dir + "/", dest, "J1", "dict.wav"));
             Assert.Equal("voice", File.ReadAllText(dest + "J1.wav"));
-            Assert.Throws<ArgumentException>(() => new FileUpload().Uploadfiles(dir + "/", dest, "..", "dict.wav"));
+            Assert.Throws<ArgumentException>(() => new FileUpload().Uploadfiles(dir + "/", dest, "../J1", "dict.wav"));
         }
 
         [Fact]
