@@ -78,9 +78,10 @@ BEGIN
     j.UpdatedDate = NOW(), j.UpdatedUID = uid
   WHERE j.JLID = jlid;
 END //
--- KillJobs: back to the waiting status of its stage, nobody's.
+-- KillJobs: back to the waiting status of its stage, nobody's; its unfinished stage is dropped.
 CREATE PROCEDURE sp_Reset_jobStatus(IN jlid INT, IN lid INT)
 BEGIN
+  DELETE h FROM JobHistory h WHERE h.JLID = jlid AND h.EndTime IS NULL;
   UPDATE JobList j SET j.AssignedTo = NULL, j.AssignedTime = NULL,
     j.JStatus = CASE WHEN j.JStatus IN (4, 5) THEN 3 WHEN j.JStatus = 7 THEN 6 WHEN j.JStatus = 9 THEN 8 ELSE j.JStatus END,
     j.UpdatedDate = NOW(), j.UpdatedUID = lid
