@@ -100,6 +100,7 @@ namespace AlraDex.Tests
             Assert.Contains("builtin\tAuthor\tDr Author\n", final);
             Assert.Contains("builtin\tCompany\t" + c.Company + " Inc\n", final);
             Assert.Contains("builtin\tCategory\t\n", final);
+            Assert.Equal(Path.GetFullPath(dir + name + ".doc"), Path.GetFullPath((string)J.Job(job)["FinalFileName"]));
 
             // A second submission of the job does not overwrite the first final file.
             new WordAppTrigger("").SaveFileAfterSupSubmission(t, wp);
