@@ -220,18 +220,6 @@ BEGIN
 END //
 DELIMITER ;
 
--- ClassForJobs.ChangeStatus (other conditions) and CreateJobs.Unassignjobs: job jlid is no longer
--- allotted; an assigned job goes back to waiting.
-DROP PROCEDURE IF EXISTS sp_changestatus;
-DELIMITER //
-CREATE PROCEDURE sp_changestatus(IN jlid INT, IN uid INT)
-BEGIN
-  UPDATE JobList j SET j.AssignedTo = NULL, j.AssignedTime = NULL, j.JStatus = IF(j.JStatus = 4, 3, j.JStatus),
-    j.UpdatedDate = NOW(), j.UpdatedUID = uid
-  WHERE j.JLID = jlid;
-END //
-DELIMITER ;
-
 -- ClassForJobs.StatusChangeWhileUploading: login lid submits job jobno (5 -> 6, 7 -> 8, 9 -> 2); its
 -- open JobHistory row ends with the counts, and the job keeps them as its latest.
 DROP PROCEDURE IF EXISTS sp_statusChangeWhileUploading;
