@@ -342,8 +342,7 @@ BEGIN
 END //
 CREATE PROCEDURE sp_dropdownbind_Listbox(IN cuid INT)
 BEGIN
-  SELECT v.* FROM vw_JobEmployees v JOIN EmpClient ec ON ec.EID = v.EID AND ec.DelStatus = 0
-  WHERE ec.CUID = cuid ORDER BY v.Name;
+  CALL sp_job_login_all(cuid);
 END //
 CREATE PROCEDURE sp_BindListbox_Usermode(IN cuid INT, IN umode INT)
 BEGIN
