@@ -22,7 +22,7 @@ namespace AlraDex.Business
             {
                 if (!string.IsNullOrEmpty(message))
                 {
-                    using (FileStream lxFileStream = new FileStream("C:\\AlraDexClient " + RemoveSpecialCharsFromString(DateTime.Now.ToString()) + ".txt", FileMode.OpenOrCreate, FileAccess.Write))
+                    using (FileStream lxFileStream = new FileStream("C:\\AlraDexClient " + RemoveSpecialCharsFromString(DateTime.Now.ToString()) + ".txt", FileMode.Append, FileAccess.Write))
                     {
                         StreamWriter lxStreamWriter = new StreamWriter(lxFileStream);
                         lxStreamWriter.WriteLine(DateTime.Now + " - " + fileName + " - " + methodName + " - " + message);
@@ -248,7 +248,7 @@ namespace AlraDex.Business
                 }
                 if (strDate[0].ToString() == "12")
                 {
-                    AlpDate = "Des";
+                    AlpDate = "Dec";
                 }
 
                 m = AlpDate + " " + strDate[1] + "," + strDate[2].Substring(0, 4);

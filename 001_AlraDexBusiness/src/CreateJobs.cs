@@ -53,8 +53,7 @@ namespace AlraDex.Business
 		string midName = "";
 		/// <summary>
 		/// C, D and F are set to 1 once the matching column has been added, and are never set back
-		/// to 0 by the code here, except D in getDataForInsertJobs. They survive between calls on
-		/// the same instance.
+		/// to 0 by the code here. They survive between calls on the same instance.
 		/// </summary>
 		int C = 0;
 		int D = 0;
@@ -1605,18 +1604,12 @@ namespace AlraDex.Business
 						}
 						if(r == 5)
 						{
-							// D is shared here between the department column and the dictator
-							// column. It is cleared while col has not yet been named Department.
-							if (col.ColumnName != "Department")
-							{									
-								D = 0;						
-							}
 							DataRow rowDept = Tab.NewRow(); // for  duplicate department
-							if( D == 0 )
+							if( F == 0 )
 							{
 								col.ColumnName = "Department";
 								Tab.Columns.Add( col);
-								D++;
+								F++;
 							}
 							string company = objDataSet.Tables[0].Rows[i]["\u00A0Company\u00A0"].ToString();
 							rowDept["Department"] = Convert.ToString(objDataSet.Tables[0].Rows[i]["\u00A0Company\u00A0"].ToString());
@@ -1670,11 +1663,11 @@ namespace AlraDex.Business
 						if(ex.Message =="Cannot insert the value NULL into column 'CUID', table 'alradex.dbo.JobList'; column does not allow nulls. INSERT fails.\r\nThe statement has been terminated.")
 						{
 							DataRow rowDept = Tab.NewRow(); // for  duplicate department
-							if( D == 0 )
+							if( F == 0 )
 							{
 								col.ColumnName = "Department";
 								Tab.Columns.Add( col);
-								D++;
+								F++;
 							}
 							rowDept["Department"] = objDataSet.Tables[0].Rows[i][4].ToString();
 							Tab.Rows.Add(rowDept);

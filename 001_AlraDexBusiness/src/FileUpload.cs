@@ -291,10 +291,8 @@ namespace AlraDex.Business
                     throw new ApplicationException();
                 }
 
-                // OpenOrCreate does not truncate, so a longer old file keeps its trailing bytes
-                // after the new data.
                 outFile =
-                new FileStream(destinationFile + ".ZIP", FileMode.OpenOrCreate, FileAccess.Write);
+                new FileStream(destinationFile + ".ZIP", FileMode.Create, FileAccess.Write);
 
                 compStream = new GZipStream(outFile,
                         CompressionMode.Compress, true);

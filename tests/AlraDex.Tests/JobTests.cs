@@ -205,13 +205,15 @@ namespace AlraDex.Tests
             var t = new DataTable();
             foreach (string h in new[] { "\u00A0Job\u00A0Number\u00A0", "\u00A0Company\u00A0", "\u00A0Dictator\u00A0", "\u00A0Dept#\u00A0", "Date Of Dictation", "Length" }) t.Columns.Add(h);
             string good = Seed.Unique("J");
-            t.Rows.Add(good, c.Company, "Smith,A,John", c.Department, "3/5/2024", "x");
+            t.Rows.Add(Seed.Unique("J"), c.Company, "Smith,A,John", "Nowhere", "", "2");
             t.Rows.Add(Seed.Unique("J"), c.Company, "Smith, John", c.Department, "", "2");
+            t.Rows.Add(good, c.Company, "Smith,A,John", c.Department, "3/5/2024", "x");
             var ds = new DataSet();
             ds.Tables.Add(t);
             var set = new CreateJobs().getDataForInsertJobs(ds, c.Cid, 1);
             Assert.Equal(1, CreateJobs.rCount);
             Assert.Equal(new[] { "Smith, John" }, J.Rows(set.Tables["Dicta"]).Select(r => r[0]));
+            Assert.Equal(new[] { c.Company }, J.Rows(set.Tables["Dept"]).Select(r => r[0]));
             var r = J.Job(good);
             Assert.Equal(1.0, Convert.ToDouble(r["Length"]));
             Assert.Equal(new DateTime(2024, 3, 5), r["CreateTime"]);

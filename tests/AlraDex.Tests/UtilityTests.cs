@@ -21,6 +21,12 @@ namespace AlraDex.Tests
         }
 
         [Fact]
+        public void DecemberIsDec()
+        {
+            Assert.Equal("Dec 25,2023", CommonUtility.DateConverter("12/25/2023", "DATEM2"));
+        }
+
+        [Fact]
         public void WordHelpersAndSpecialChars()
         {
             Assert.Equal("Oneil Jr", CommonUtility.WordsWithUpper(CommonUtility.RemoveSpecialCharsFromString("o'NEIL  jr.")));
@@ -29,11 +35,14 @@ namespace AlraDex.Tests
         }
 
         [Fact]
-        public void WriteLogFileWritesItsLine()
+        public void WriteLogFileKeepsEachLine()
         {
-            CommonUtility.WriteLogFile("file.aspx", "Method", "message text");
-            var written = Directory.GetFiles(".").Where(f => Path.GetFileName(f).StartsWith("C:\\AlraDexClient ")).Select(File.ReadAllText);
-            Assert.Contains(written, t => t.Contains(" - file.aspx - Method - message text"));
+            string id = Guid.NewGuid().ToString("N");
+            CommonUtility.WriteLogFile("file.aspx", "Method", "message text " + id);
+            CommonUtility.WriteLogFile("file.aspx", "Other", "second " + id);
+            string written = string.Concat(Directory.GetFiles(".").Where(f => Path.GetFileName(f).StartsWith("C:\\AlraDexClient ")).Select(File.ReadAllText));
+            Assert.Contains(" - file.aspx - Method - message text " + id, written);
+            Assert.Contains(" - file.aspx - Other - second " + id, written);
         }
     }
 
@@ -164,6 +173,7 @@ namespace AlraDex.Tests
             byte[] data = Enumerable.Range(0, 5000).Select(i => (byte)(i * 7)).ToArray();
             string src = Path.Combine(dir, "orig.bin");
             File.WriteAllBytes(src, data);
+            File.WriteAllBytes(Path.Combine(dir, "packed.ZIP"), new byte[20000]);
             var f = new FileUpload();
             f.CompressFile(src, Path.Combine(dir, "packed"));
             f.DecompressFile(Path.Combine(dir, "packed.ZIP"), Path.Combine(dir, "back.bin"));
