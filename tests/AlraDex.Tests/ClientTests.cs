@@ -97,6 +97,22 @@ namespace AlraDex.Tests
         }
 
         [Fact]
+        public void AddclientuserReportsEachDuplicateAndStoresNothing()
+        {
+            int cid = NewClient();
+            const string login = "Violation of UNIQUE KEY constraint 'UQ_login_userid'. Cannot insert duplicate key in object 'Login'.The statement has been terminated.";
+            const string tail = "'. Cannot insert duplicate key in object 'ClientUser'.\r\nViolation of UNIQUE KEY constraint 'UN_login_refid_reftable'. Cannot insert duplicate key in object 'Login'.\r\nThe statement has been terminated.\r\nThe statement has been terminated.";
+            foreach (var (sname, dept, user, message) in new[] { ("d1", "Dept" + s, "x1", "Violation of UNIQUE KEY constraint 'UN_clientuser_cid_department" + tail),
+                ("sn", "Lab", "x2", "Violation of UNIQUE KEY constraint 'UQ_clientuser_shortname" + tail), ("d3", "Lab", "lg", login) })
+            {
+                var e = Assert.ThrowsAny<Exception>(() => cc.Addclientuser(new PropertyMain { company = "H" + s, shortname = sname + s, department = dept, userid = user + s, password = "pw", ipaddress = "::1", updatedUID = 1 }));
+                Assert.Equal(message, e.Message);
+                Assert.Empty(Rows(new LogClass().IsUserAuthenticated(new PropLogin { username = user + s, password = "pw" })));
+            }
+            Assert.Equal(1, Convert.ToInt32(Rows(cc.NumberOfDeptNChildGrid(new PropertyMain { cid = cid }))[0]["NumberOfDepartments"]));
+        }
+
+        [Fact]
         public void DoctorsAddUpdateShowListAndDelete()
         {
             int cid = NewClient();

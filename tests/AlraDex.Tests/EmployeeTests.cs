@@ -82,6 +82,20 @@ namespace AlraDex.Tests
         }
 
         [Fact]
+        public void TakenUserIdLeavesNoHalfEmployee()
+        {
+            var taken = Add();
+            var p = Emp(Guid.NewGuid().ToString("N")[..8]);
+            string free = p.userid;
+            p.userid = taken.userid;
+            Assert.ThrowsAny<Exception>(() => new CreateUser().insertCreateUser(p));
+            Assert.Empty(Rows(new CreateUser().chechForDuplictaion(p)));
+            p.userid = free;
+            new CreateUser().insertCreateUser(p);
+            Assert.Single(SignIn(free, p.password));
+        }
+
+        [Fact]
         public void DeletedEmployeeLeavesListAndComesBackOnRestore()
         {
             var p = Add(3);

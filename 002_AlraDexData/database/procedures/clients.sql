@@ -213,7 +213,8 @@ BEGIN
 END //
 DELIMITER ;
 
--- Addclientuser: a department of the client @company with its login (@login / @pwd).
+-- Addclientuser: a department of the client @company with its login (@login / @pwd). A duplicate
+-- department, short name or login fails with SQL Server's text, which the caller compares.
 DROP PROCEDURE IF EXISTS sp_adding_departments;
 DELIMITER //
 CREATE PROCEDURE sp_adding_departments(IN company VARCHAR(200), IN sname VARCHAR(200), IN department VARCHAR(200),
@@ -222,6 +223,15 @@ BEGIN
   DECLARE newcid INT;
   DECLARE EXIT HANDLER FOR SQLEXCEPTION BEGIN ROLLBACK; RESIGNAL; END;
   SET newcid = (SELECT c.CID FROM Client c WHERE c.Company = company AND c.DelStatus = 0);
+  IF EXISTS (SELECT 1 FROM ClientUser cu WHERE cu.CID = newcid AND cu.Department = department) THEN
+    SIGNAL SQLSTATE '23000' SET MYSQL_ERRNO = 1062, MESSAGE_TEXT = 'Violation of UNIQUE KEY constraint ''UN_clientuser_cid_department''. Cannot insert duplicate key in object ''ClientUser''.\r\nViolation of UNIQUE KEY constraint ''UN_login_refid_reftable''. Cannot insert duplicate key in object ''Login''.\r\nThe statement has been terminated.\r\nThe statement has been terminated.';
+  END IF;
+  IF EXISTS (SELECT 1 FROM ClientUser cu WHERE cu.ShortName = sname) THEN
+    SIGNAL SQLSTATE '23000' SET MYSQL_ERRNO = 1062, MESSAGE_TEXT = 'Violation of UNIQUE KEY constraint ''UQ_clientuser_shortname''. Cannot insert duplicate key in object ''ClientUser''.\r\nViolation of UNIQUE KEY constraint ''UN_login_refid_reftable''. Cannot insert duplicate key in object ''Login''.\r\nThe statement has been terminated.\r\nThe statement has been terminated.';
+  END IF;
+  IF EXISTS (SELECT 1 FROM Login l WHERE l.UserID = login) THEN
+    SIGNAL SQLSTATE '23000' SET MYSQL_ERRNO = 1062, MESSAGE_TEXT = 'Violation of UNIQUE KEY constraint ''UQ_login_userid''. Cannot insert duplicate key in object ''Login''.The statement has been terminated.';
+  END IF;
   START TRANSACTION;
   INSERT INTO ClientUser (CID, ShortName, Department, UpdatedUID) VALUES (newcid, sname, department, updateduid);
   INSERT INTO Login (UserID, Pwd, UType, UMode, RefTable, RefID, IPAddress, UpdatedUID)

@@ -1,7 +1,8 @@
 -- Employees (CreateUser). EId/Eid = Employee.EID; @lid/@UpdateUid = Login.LID of the user acting.
 
 -- insertCreateUser condition 1: a new employee and its login (user type @Utype, starting mode
--- = the user type for MT/QA/Sup); @cuid > 0 also assigns the employee to that department.
+-- = the user type for MT/QA/Sup); @cuid > 0 also assigns the employee to that department. All or
+-- nothing: a taken user id leaves no Employee row.
 DROP PROCEDURE IF EXISTS sp_Add_Employee1;
 DELIMITER //
 CREATE PROCEDURE sp_Add_Employee1(IN rtncode INT, IN cuid INT, IN pwd VARCHAR(100), IN userid VARCHAR(200),
@@ -12,6 +13,8 @@ CREATE PROCEDURE sp_Add_Employee1(IN rtncode INT, IN cuid INT, IN pwd VARCHAR(10
   IN workstation INT, IN UpdateUid INT)
 BEGIN
   DECLARE newEid INT;
+  DECLARE EXIT HANDLER FOR SQLEXCEPTION BEGIN ROLLBACK; RESIGNAL; END;
+  START TRANSACTION;
   INSERT INTO Employee (EmpID, ECode, Initial, FName, LName, Desig, Address, Gender, MaritalStatus, Phone,
     DOB, Nationality, Email, Qualif, ContactPerson, WorkStation, UploadRight, UpdatedUID)
   VALUES (Empid, Ecode, Initial, Fname, Lname, desig, Address, Gender, MaritalStatus, phone,
@@ -22,6 +25,7 @@ BEGIN
   IF cuid > 0 THEN
     INSERT INTO EmpClient (EID, CUID, UpdatedUID) VALUES (newEid, cuid, UpdateUid);
   END IF;
+  COMMIT;
 END //
 DELIMITER ;
 

@@ -99,7 +99,7 @@ DROP PROCEDURE IF EXISTS sp_JobsFrom_Pool;
 DELIMITER //
 CREATE PROCEDURE sp_JobsFrom_Pool(IN lid INT, IN usermode VARCHAR(100))
 BEGIN
-  SELECT j.JLID, j.JobNo, c.Company, cu.Department, CONCAT_WS(' ', d.FName, d.MName, d.LName) AS Dictator,
+  SELECT j.JLID, j.JobNo, c.Company, cu.Department, CONCAT_WS(' ', d.FName, NULLIF(d.MName, ''), d.LName) AS Dictator,
          j.Length, j.CreateTime, j.JStatus, s.StatusName, j.AssignedTo
   FROM Login l
   JOIN UserMode m ON m.ModeName = usermode
