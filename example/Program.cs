@@ -67,13 +67,13 @@ foreach (DataRow r in waiting())
 
 string templates = ConfigurationManager.AppSettings["WordMod"];
 Directory.CreateDirectory(templates);
+Directory.CreateDirectory(ConfigurationManager.AppSettings["WordDoc"]);
 File.Copy(Path.Combine(AppContext.BaseDirectory, "Template.doc"), templates + "Radiology.doc", true);
 var patient = new TemplateClass
 {
-    jobno = jobs[1], strPatientFirstName1 = "Ann", strPatientLastName = "Lee", strMTInitial = "TT", strMRNumber = "",
+    jobno = jobs[1], strPatientFirstName1 = "Ann", strPatientLastName1 = "Lee", strMTInitial = "TT", strMRNumber = "",
     strDictatePhysician = "JOHN*SMITH", dtDateOfBirth = new DateTime(1900, 1, 1)
 };
 var bookmarks = new WordAppProp { TemplatePath = templates, TemplateName = "Radiology", JobNumber = jobs[1], isPFName = true };
 string typingFile = new WordAppTrigger(templates).getNewWord(patient, bookmarks, empUser);
-Console.WriteLine($"7. First typing file for {jobs[1]}: {typingFile} (saved as {templates}MT_{jobs[1]}.doc: " +
-    $"{File.Exists(templates + "MT_" + jobs[1] + ".doc")}); key field: {patient.strKeyField}");
+Console.WriteLine($"7. First typing file for {jobs[1]}: {typingFile} (saved: {File.Exists(typingFile)}); key field: {patient.strKeyField}");

@@ -58,8 +58,8 @@ namespace AlraDex.Business
                     docOriginal.Unprotect(ref missing);
                     docOriginal.AcceptAllRevisions();
                 }
-                // The copy is saved before the compare, so Comparedfile holds the original text
-                // and the comparison result is not saved here.
+                // The copy is saved before the compare, so the comparison goes into Comparedfile
+                // and Filename1 stays as it was.
                 docOriginal.SaveAs(ref Newfilename, ref missing, ref missing, ref missing, ref missing,
                              ref missing, ref missing, ref missing, ref missing, ref missing, ref missing);
                 // Turns off tracking so the compare itself is not recorded as new revisions. Turns
@@ -68,6 +68,7 @@ namespace AlraDex.Business
                 docOriginal.ShowRevisions = true;
                 docOriginal.PrintRevisions = true;
                 docOriginal.Compare(Filename2);
+                docOriginal.Save();
                 docOriginal.Close(ref missing, ref missing, ref missing);
             }
             catch (Exception ex)
@@ -296,20 +297,20 @@ namespace AlraDex.Business
             try
             {
                     // Example: Firstname "John", Lastname "Smith" gives "Smith, John" here. The
-                    // two first-last formats join the parts with no separator, giving "JohnSmith"
-                    // or "JOHNSMITH".
+                    // two first-last formats join the parts with a space, giving "John Smith"
+                    // or "JOHN SMITH".
                     if (Format == "LastName,  FirstName")
                     name = CommonUtility.RemoveSpecialCharsFromString(Lastname) + ", " +
                                 CommonUtility.RemoveSpecialCharsFromString(Firstname);
 
                     else if (Format == "FirstName  LastName")
-                    name = CommonUtility.RemoveSpecialCharsFromString(Firstname) +
+                    name = CommonUtility.RemoveSpecialCharsFromString(Firstname) + " " +
                                 CommonUtility.RemoveSpecialCharsFromString(Lastname);
                 else if (Format == "LASTNAME, FIRSTNAME")
                     name = (CommonUtility.RemoveSpecialCharsFromString(Lastname)).ToUpper() + ", " +
                                 (CommonUtility.RemoveSpecialCharsFromString(Firstname)).ToUpper();
                 else if (Format == "FIRSTNAME LASTNAME")
-                    name = (CommonUtility.RemoveSpecialCharsFromString(Firstname)).ToUpper() +
+                    name = (CommonUtility.RemoveSpecialCharsFromString(Firstname)).ToUpper() + " " +
                                (CommonUtility.RemoveSpecialCharsFromString(Lastname)).ToUpper();
 
                 else name = CommonUtility.RemoveSpecialCharsFromString(Lastname) + ", " +
@@ -335,9 +336,7 @@ namespace AlraDex.Business
             String sName="";
             object oDp = oDoc.BuiltInDocumentProperties;
             oType = oDp.GetType();
-             // The Subject uses strPatientFirstName1 together with strPatientLastName, which has
-             // no 1 suffix.
-             sName = SubjectNameFormat(objTemp.strPatientFirstName1,objTemp.strPatientLastName, objTemp.strSubjectNameFormat);
+             sName = SubjectNameFormat(objTemp.strPatientFirstName1,objTemp.strPatientLastName1, objTemp.strSubjectNameFormat);
             
             object[] oArgs1 = { "Author", strUserId };
             oType.InvokeMember("Item", BindingFlags.SetProperty,
@@ -1175,10 +1174,9 @@ namespace AlraDex.Business
                 }
                 // AGE is always listed, whatever flags are set.
                 bookName = bookName + "AGE;";
-                // The isPLName flag adds PMNAME.
                 if (propIsBookmark.isPLName)
                 {
-                    bookName = bookName + "PMNAME;";
+                    bookName = bookName + "PLNAME;";
                 }
                 
                 if (propIsBookmark.isMRNumber)

@@ -49,8 +49,8 @@ namespace AlraDex.Business
         }
 
         /// <summary>
-        /// Copies CommonTemp.dot in the template folder to a new .dot named after tempname. Returns
-        /// the CommonTemp path, not the path of the new template.
+        /// Copies CommonTemp.dot in the template folder to a new .dot named after tempname and
+        /// returns the new template's path.
         /// </summary>
         public string SaveTemplateAs(TemplateClass propDemogTemp)
         {
@@ -69,7 +69,7 @@ namespace AlraDex.Business
                 CommonUtility.WriteLogFile(this.GetType().Name, "Err Message ex8:", ex.Message.ToString());
                 throw ex;
             }
-            return tempPath;
+            return TemplatePath + propDemogTemp.tempname + ".dot";
         }
 
         /// <summary>
@@ -256,9 +256,7 @@ namespace AlraDex.Business
                     objFileUpload.UpdateFinalFileName(propIsBookmark.JobNumber, folName);
 
        
-                    // This returned path is the folder plus the bare job number, with no file name
-                    // or extension, so it differs from the path stored above.
-                    objWord.strFileName = DocumentPathCompleted + propIsBookmark.Hospital+"\\"+propIsBookmark.Dictator +"\\"+ propIsBookmark.JobNumber ;
+                    objWord.strFileName = folName;
           
             }
             catch (Exception ex)
@@ -337,9 +335,7 @@ namespace AlraDex.Business
                     wrdDoc.Protect(Word.WdProtectionType.wdAllowOnlyFormFields, ref Password, ref Password);
                     test.CreateDocProperty(propDemogTemp, strUserId);
                     test.CreateCustDocProperty(propDemogTemp);
-                    // Saved under the template folder, while the returned path points into
-                    // DocumentPath, so another step must move the file there.
-                    test.SaveAs(propIsBookmark.TemplatePath + strAppendUser);
+                    test.SaveAs(DocumentPath + strAppendUser);
                     object objJobNo = propIsBookmark.JobNumber;
                     test.CloseAll();
                     newFileName = DocumentPath  + strAppendUser;

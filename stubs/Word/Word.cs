@@ -5,15 +5,17 @@
 //   revisions<TAB>track<TAB>show<TAB>print  (True/False)
 //   builtin<TAB>name<TAB>value  /  custom<TAB>name<TAB>value
 //   bookmark<TAB>name<TAB>start<TAB>end     (character offsets into the text)
+//   deleted<TAB>start<TAB>end / inserted<TAB>start<TAB>end  (marks that Compare made in the text)
 //   an empty line, then the document's text as it is ('\f' is a section break).
-// Header values escape \ tab CR LF as \\ \t \r \n. Edits go straight into the text: no revision
-// marks and no formatting are kept.
+// Header values escape \ tab CR LF as \\ \t \r \n. Edits go straight into the text: only Compare
+// marks revisions, and no formatting is kept.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
+using System.Text.RegularExpressions;
 using Microsoft.Office.Core;
 
 namespace Microsoft.Office.Interop.Word
@@ -69,7 +71,10 @@ namespace Microsoft.Office.Interop.Word
             object PasswordDocument, object PasswordTemplate, object Revert, object WritePasswordDocument,
             object WritePasswordTemplate, object Format, object Encoding, object Visible)
         {
-            var d = Document.Load(app, (string)FileName);
+            // Word activates a document that is already open (unless Revert is true), unsaved changes and all.
+            var d = Revert is true ? null : app.Docs.Find(x => x.path != null && Path.GetFullPath(x.path) == Path.GetFullPath((string)FileName));
+            if (d != null) app.Docs.Remove(d);
+            else d = Document.Load(app, (string)FileName);
             app.Docs.Add(d);
             return d;
         }
@@ -91,9 +96,12 @@ namespace Microsoft.Office.Interop.Word
     {
         const string Magic = "word-stand-in";
         readonly Application app;
-        string path, password = "";
+        internal string path;
+        string password = "";
         internal string Text = "";
         internal readonly Dictionary<string, int[]> Marks = new Dictionary<string, int[]>(StringComparer.OrdinalIgnoreCase);
+        /// <summary>Compare's marks, in text order: "deleted" or "inserted" with their start and end.</summary>
+        internal readonly List<KeyValuePair<string, int[]>> Revisions = new List<KeyValuePair<string, int[]>>();
         internal readonly Selection Sel;
 
         internal Document(Application a) { app = a; Sel = new Selection(this, a); }
@@ -124,8 +132,13 @@ namespace Microsoft.Office.Interop.Word
             password = "";
         }
 
-        /// <summary>Edits are kept in the text as they are made, so there is nothing left to accept.</summary>
-        public void AcceptAllRevisions() { }
+        /// <summary>Keeps the marked insertions and drops the marked deletions (other edits are already in the text).</summary>
+        public void AcceptAllRevisions()
+        {
+            var deleted = Revisions.Where(r => r.Key == "deleted").Select(r => r.Value).Reverse().ToList();
+            Revisions.Clear();
+            foreach (var r in deleted) Replace(r[0], r[1], "");
+        }
 
         public void Save()
         {
@@ -147,12 +160,42 @@ namespace Microsoft.Office.Interop.Word
             app.Docs.Remove(this);
         }
 
-        /// <summary>Reads Name and opens the comparison as a new, unsaved document holding Name's text.</summary>
+        /// <summary>
+        /// Compares this text with Name's, word by word, and makes this document Name's text with
+        /// the words only this one has kept in as marked deletions and Name's new words marked as
+        /// insertions (Word's default target, the current document).
+        /// </summary>
         public void Compare(string Name)
         {
-            var other = Load(app, Name);
-            other.path = null;
-            app.Docs.Add(other);
+            string[] Words(string t) => Regex.Matches(t, @"^\s+|\w+\s*|[^\w\s]\s*").Select(m => m.Value).ToArray();
+            string[] a = Words(Text), b = Words(Load(app, Name).Text);
+            var same = new int[a.Length + 1, b.Length + 1];
+            for (int i = a.Length - 1; i >= 0; i--)
+                for (int j = b.Length - 1; j >= 0; j--)
+                    same[i, j] = a[i].TrimEnd() == b[j].TrimEnd() ? same[i + 1, j + 1] + 1 : Math.Max(same[i + 1, j], same[i, j + 1]);
+            var text = new StringBuilder();
+            int[] moved = new int[a.Length + 1];   // where each of this text's words lands, for the bookmarks
+            Revisions.Clear();
+            void Put(string word, string kind)
+            {
+                var last = Revisions.LastOrDefault();
+                if (kind != null && last.Key == kind && last.Value[1] == text.Length) last.Value[1] += word.Length;
+                else if (kind != null) Revisions.Add(new KeyValuePair<string, int[]>(kind, new[] { text.Length, text.Length + word.Length }));
+                text.Append(word);
+            }
+            for (int i = 0, j = 0; i < a.Length || j < b.Length;)
+                if (i < a.Length && j < b.Length && a[i].TrimEnd() == b[j].TrimEnd()) { moved[i++] = text.Length; Put(b[j++], null); }
+                else if (i < a.Length && (j == b.Length || same[i + 1, j] >= same[i, j + 1])) { moved[i] = text.Length; Put(a[i++], "deleted"); }
+                else Put(b[j++], "inserted");
+            moved[a.Length] = text.Length;
+            foreach (var m in Marks.Values)
+                for (int k = 0; k < 2; k++)
+                {
+                    int w = 0, at = 0;
+                    while (w < a.Length && at + a[w].Length <= m[k]) at += a[w++].Length;
+                    m[k] = moved[w] + (w < a.Length ? Math.Min(m[k] - at, a[w].TrimEnd().Length) : 0);
+                }
+            Text = text.ToString();
         }
 
         public int ComputeStatistics(WdStatistic Statistic, ref object IncludeFootnotesAndEndnotes)
@@ -174,7 +217,7 @@ namespace Microsoft.Office.Interop.Word
         {
             Text = Text.Substring(0, s) + t + Text.Substring(e);
             int d = t.Length - (e - s);
-            foreach (var m in Marks.Values)
+            foreach (var m in Marks.Values.Concat(Revisions.Select(r => r.Value)))
                 for (int i = 0; i < 2; i++)
                     m[i] = m[i] >= e ? m[i] + d : m[i] > s ? Math.Min(m[i], s + t.Length) : m[i];
         }
@@ -202,6 +245,7 @@ namespace Microsoft.Office.Interop.Word
                     case "builtin": ((DocumentProperties)d.BuiltInDocumentProperties)[f[1]] = f[2]; break;
                     case "custom": ((DocumentProperties)d.CustomDocumentProperties).Add(f[1], false, MsoDocProperties.msoPropertyTypeString, f[2]); break;
                     case "bookmark": d.Marks[f[1]] = new[] { int.Parse(f[2]), int.Parse(f[3]) }; break;
+                    case "deleted": case "inserted": d.Revisions.Add(new KeyValuePair<string, int[]>(f[0], new[] { int.Parse(f[1]), int.Parse(f[2]) })); break;
                 }
             }
             d.Text = pos > 0 && pos <= all.Length ? all.Substring(pos) : "";
@@ -217,6 +261,7 @@ namespace Microsoft.Office.Interop.Word
             foreach (var p in ((DocumentProperties)BuiltInDocumentProperties).Items) Line("builtin", p.Name, p.Value);
             foreach (var p in ((DocumentProperties)CustomDocumentProperties).Items) Line("custom", p.Name, p.Value);
             foreach (var m in Marks) Line("bookmark", m.Key, m.Value[0], m.Value[1]);
+            foreach (var r in Revisions) Line(r.Key, r.Value[0], r.Value[1]);
             File.WriteAllText(file, sb.Append('\n').Append(Text).ToString());
         }
 

@@ -29,7 +29,7 @@ namespace AlraDex.Tests
         static TemplateClass Job() => new TemplateClass
         {
             strMTInitial = "AB", strMRNumber = "123", jobno = "J1", strLength = "12", strShortName = "GH",
-            strPatientFirstName1 = "Jo.hn", strPatientLastName = "Smith", strSubjectNameFormat = "LastName,  FirstName",
+            strPatientFirstName1 = "Jo.hn", strPatientLastName1 = "Smith", strSubjectNameFormat = "LastName,  FirstName",
             strKeyField = "Dept<T>::AGE;", strDictatePhysician = "Dr*Who", dtDateOfBirth = new DateTime(1980, 2, 3),
             dtDateOfTranscription = new DateTime(2020, 3, 5),
         };
@@ -115,11 +115,14 @@ namespace AlraDex.Tests
         }
 
         [Fact]
-        public void CompareDocumentsNeedsBothFiles()
+        public void CompareDocumentsMarksTheDifferencesInTheCopy()
         {
-            string a = F("1.doc", "first"), b = F("2.doc", "second");
+            string a = F("1.doc", "The patient has mild pain."), b = F("2.doc", "The patient has severe pain today.");
             Assert.True(new WordApp().CompareDocuments(a, b, F("cmp.doc")));
-            Assert.EndsWith("\nfirst", File.ReadAllText(F("cmp.doc")));
+            string cmp = File.ReadAllText(F("cmp.doc")), text = cmp[(cmp.IndexOf("\n\n") + 2)..];
+            string Marked(string kind) => string.Join("|", cmp.Split('\n').Select(l => l.Split('\t')).Where(f => f[0] == kind).Select(f => text[int.Parse(f[1])..int.Parse(f[2])].Trim()));
+            Assert.Equal(("The patient has mild severe pain today.", "mild", "severe|today"), (text, Marked("deleted"), Marked("inserted")));
+            Assert.Equal("The patient has mild pain.", File.ReadAllText(a));
             Assert.False(new WordApp().CompareDocuments(a, F("missing.doc"), F("cmp2.doc")));
         }
 
@@ -128,9 +131,9 @@ namespace AlraDex.Tests
         {
             var w = new WordApp();
             Assert.Equal("Smith, John", w.SubjectNameFormat("Jo.hn", "Smith", "LastName,  FirstName"));
-            Assert.Equal("JohnSmith", w.SubjectNameFormat("John", "Smith", "FirstName  LastName"));
+            Assert.Equal("John Smith", w.SubjectNameFormat("John", "Smith", "FirstName  LastName"));
             Assert.Equal("SMITH, JOHN", w.SubjectNameFormat("John", "Smith", "LASTNAME, FIRSTNAME"));
-            Assert.Equal("JOHNSMITH", w.SubjectNameFormat("John", "Smith", "FIRSTNAME LASTNAME"));
+            Assert.Equal("JOHN SMITH", w.SubjectNameFormat("John", "Smith", "FIRSTNAME LASTNAME"));
             Assert.Equal("Smith, John", w.SubjectNameFormat("John", "Smith", null));
         }
 
@@ -182,10 +185,13 @@ namespace AlraDex.Tests
         }
 
         [Fact]
-        public void RemoveDocumentPropertiesNeedsAProtectedDocument()
+        public void RemoveDocumentPropertiesLeavesItForTheNextSaveOrNeedsAProtectedDocument()
         {
-            string text = "custom\tmrNum\t123\n\nbody";
-            new WordAppTrigger("").RemoveDocumentProperties(F("p.doc", "word-stand-in\nprotection\twdAllowOnlyFormFields\t\n" + text));
+            string text = "custom\tmrNum\t123\ncustom\tjobNumber\tJ1\n\nbody";
+            var trigger = new WordAppTrigger("");
+            trigger.RemoveDocumentProperties(F("p.doc", "word-stand-in\nprotection\twdAllowOnlyFormFields\t\n" + text));
+            trigger.UpdateTemplate(F("p.doc"), F("g.doc"));
+            Assert.Equal("word-stand-in\nprotection\twdAllowOnlyFormFields\t\nrevisions\tFalse\tTrue\tTrue\ncustom\tjobNumber\tJ1\n\nbody", File.ReadAllText(F("g.doc")));
             var ex = Assert.Throws<COMException>(() => new WordAppTrigger("").RemoveDocumentProperties(F("u.doc", "word-stand-in\n" + text)));
             Assert.Equal("The Unprotect method or property is not available because the document is already unprotected.", ex.Message);
         }

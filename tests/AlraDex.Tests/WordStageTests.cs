@@ -55,19 +55,20 @@ namespace AlraDex.Tests
             var wp = new WordAppProp
             {
                 TemplatePath = Mod, TemplateName = tname, JobNumber = job, Hospital = c.Company, Dictator = "John Smith",
-                strWdAuthor = "Dr Author", strWdCompany = c.Company + " Inc", isPFName = true, isMRNumber = true,
+                strWdAuthor = "Dr Author", strWdCompany = c.Company + " Inc", isPFName = true, isPLName = true, isMRNumber = true,
             };
 
-            // First typing file: from the template, with its key field and properties, under WordMod.
-            Assert.Equal(Doc + "MT_" + job + ".doc", new WordAppTrigger("").getNewWord(t, wp, "typist1"));
-            string mtFile = File.ReadAllText(Mod + "MT_" + job + ".doc");
-            Assert.Contains("builtin\tKeywords\tDept<" + tname + ">::PFNAME;AGE;MRNUM;\n", mtFile);
+            // First typing file: from the template, with its key field and properties, under WordDoc.
+            string mtPath = new WordAppTrigger("").getNewWord(t, wp, "typist1");
+            Assert.Equal(Doc + "MT_" + job + ".doc", mtPath);
+            string mtFile = File.ReadAllText(mtPath);
+            Assert.Contains("builtin\tKeywords\tDept<" + tname + ">::PFNAME;AGE;PLNAME;MRNUM;\n", mtFile);
             Assert.Contains("custom\tjobNumber\t" + job + "\n", mtFile);
             Assert.Contains("builtin\tAuthor\ttypist1\n", mtFile);
 
             // The typist's upload lands where the MT submission reads it.
             string qaFile = Qa + "QA_" + job + ".doc";
-            Edit(Mod + "MT_" + job + ".doc", qaFile, new[] { ("FINDINGS", "Lungs are clear."), ("IMPRESSION", "No acute disease.") },
+            Edit(mtPath, qaFile, new[] { ("FINDINGS", "Lungs are clear."), ("IMPRESSION", "No acute disease.") },
                 ("patFName", "John"), ("patLName", "Doe"), ("mrNum", "M77"), ("dateOfVisit", "3/5/2024"));
             // "CHEST X-RAY\nFINDINGS: Lungs are clear.\fIMPRESSION: No acute disease.\n"
             Counts(new WordAppTrigger("").SaveFileAfterMtSubmission(t, wp), 10, 3, 59, 66);
@@ -93,9 +94,11 @@ namespace AlraDex.Tests
             new WordAppTrigger("").PreDownloadDoc("SX", supFile, "Sup");
             Assert.Contains("custom\tsupIni\tsx\n", File.ReadAllText(supFile));
             wp.JobNumberTemp = supFile;
-            Counts(new WordAppTrigger("").SaveFileAfterSupSubmission(t, wp), 11, 3, 70, 78);
+            var sup = new WordAppTrigger("").SaveFileAfterSupSubmission(t, wp);
+            Counts(sup, 11, 3, 70, 78);
             string dir = Final + Path.DirectorySeparatorChar + c.Company + "/John Smith/", name = "123_20240305_20240306_Doe__John_XR";
-            string final = File.ReadAllText(dir + name + ".doc");
+            Assert.Equal(Path.GetFullPath(dir + name + ".doc"), Path.GetFullPath(sup.strFileName));
+            string final = File.ReadAllText(sup.strFileName);
             Assert.EndsWith("\n\nCHEST X-RAY\nFINDINGS: Lungs are clear bilaterally.IMPRESSION: No acute disease.\n", final);
             Assert.Contains("builtin\tAuthor\tDr Author\n", final);
             Assert.Contains("builtin\tCompany\t" + c.Company + " Inc\n", final);
@@ -103,7 +106,7 @@ namespace AlraDex.Tests
             Assert.Equal(Path.GetFullPath(dir + name + ".doc"), Path.GetFullPath((string)J.Job(job)["FinalFileName"]));
 
             // A second submission of the job does not overwrite the first final file.
-            new WordAppTrigger("").SaveFileAfterSupSubmission(t, wp);
+            Assert.Equal(Path.GetFullPath(dir + name + "_1.doc"), Path.GetFullPath(new WordAppTrigger("").SaveFileAfterSupSubmission(t, wp).strFileName));
             Assert.True(File.Exists(dir + name + "_1.doc"));
         }
 
@@ -128,8 +131,9 @@ namespace AlraDex.Tests
         {
             File.Copy(Fixture(), Mod + "CommonTemp.dot", true);
             string name = Seed.Unique("T");
-            Assert.Equal(Mod + "CommonTemp.dot", new WordAppTrigger("").SaveTemplateAs(new TemplateClass { tempname = name }));
-            Assert.Contains("bookmark\tFINDINGS\t22\t32\n", File.ReadAllText(Mod + name + ".dot"));
+            string made = new WordAppTrigger("").SaveTemplateAs(new TemplateClass { tempname = name });
+            Assert.Equal(Mod + name + ".dot", made);
+            Assert.Contains("bookmark\tFINDINGS\t22\t32\n", File.ReadAllText(made));
             new WordAppTrigger("").UpdateTemplate(Mod + name + ".dot", Mod + name + ".doc");
             Assert.EndsWith("[impression]\n", File.ReadAllText(Mod + name + ".doc"));
         }
