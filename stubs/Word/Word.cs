@@ -169,10 +169,11 @@ namespace Microsoft.Office.Interop.Word
         {
             string[] Words(string t) => Regex.Matches(t, @"^\s+|\w+\s*|[^\w\s]\s*").Select(m => m.Value).ToArray();
             string[] a = Words(Text), b = Words(Load(app, Name).Text);
+            string[] ka = a.Select(w => w.TrimEnd()).ToArray(), kb = b.Select(w => w.TrimEnd()).ToArray();
             var same = new int[a.Length + 1, b.Length + 1];
             for (int i = a.Length - 1; i >= 0; i--)
                 for (int j = b.Length - 1; j >= 0; j--)
-                    same[i, j] = a[i].TrimEnd() == b[j].TrimEnd() ? same[i + 1, j + 1] + 1 : Math.Max(same[i + 1, j], same[i, j + 1]);
+                    same[i, j] = ka[i] == kb[j] ? same[i + 1, j + 1] + 1 : Math.Max(same[i + 1, j], same[i, j + 1]);
             var text = new StringBuilder();
             int[] moved = new int[a.Length + 1];   // where each of this text's words lands, for the bookmarks
             Revisions.Clear();
@@ -184,7 +185,7 @@ namespace Microsoft.Office.Interop.Word
                 text.Append(word);
             }
             for (int i = 0, j = 0; i < a.Length || j < b.Length;)
-                if (i < a.Length && j < b.Length && a[i].TrimEnd() == b[j].TrimEnd()) { moved[i++] = text.Length; Put(b[j++], null); }
+                if (i < a.Length && j < b.Length && ka[i] == kb[j]) { moved[i++] = text.Length; Put(b[j++], null); }
                 else if (i < a.Length && (j == b.Length || same[i + 1, j] >= same[i, j + 1])) { moved[i] = text.Length; Put(a[i++], "deleted"); }
                 else Put(b[j++], "inserted");
             moved[a.Length] = text.Length;
@@ -193,7 +194,7 @@ namespace Microsoft.Office.Interop.Word
                 {
                     int w = 0, at = 0;
                     while (w < a.Length && at + a[w].Length <= m[k]) at += a[w++].Length;
-                    m[k] = moved[w] + (w < a.Length ? Math.Min(m[k] - at, a[w].TrimEnd().Length) : 0);
+                    m[k] = moved[w] + (w < a.Length ? Math.Min(m[k] - at, ka[w].Length) : 0);
                 }
             Text = text.ToString();
         }
