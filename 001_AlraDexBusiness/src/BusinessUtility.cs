@@ -140,13 +140,13 @@ namespace AlraDex.Business
             }
             catch (Exception ex)
             {
-                // Only this message gives a fallback name. For any other exception the method
-                // returns fileName without ".doc", and that may be the partly built name.
+                // Only this message gives a fallback name. Any other exception reaches the caller.
                 if(ex.Message == "Cannot find table 0.")
                 {
                     fileName = fileName + ".doc";
                     return fileName;
                 }
+                throw ex;
             }
             return fileName;
         }

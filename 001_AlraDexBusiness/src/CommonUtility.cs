@@ -7,9 +7,10 @@ namespace AlraDex.Business
     public static class CommonUtility
     {
         /// <summary>
-        /// Shared static state: DateConverter stores its input here and MonthFormat reads it back,
-        /// so calls running at the same time on different threads can mix up each other's dates.
+        /// DateConverter stores its input here and MonthFormat reads it back. Each thread has its
+        /// own copy, so calls running at the same time do not mix up each other's dates.
         /// </summary>
+        [ThreadStatic]
         static string dmyDate;
 
         /// <summary>

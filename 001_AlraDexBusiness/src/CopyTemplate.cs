@@ -1,6 +1,6 @@
 /*
  * Copies one file into a per-user folder under the application base directory, renaming it to the
- * given name with .doc appended.
+ * given name with .doc appended, replacing an earlier copy of the same name.
  */
 using System;
 using System.IO;
@@ -13,7 +13,7 @@ namespace AlraDex.Business
         {
             string userdirPath = AppDomain.CurrentDomain.BaseDirectory;
             string strTempFile = Path.Combine(userdirPath, "Users", userDirName, fileName + ".doc");
-            File.Copy(filePath, strTempFile);
+            File.Copy(filePath, strTempFile, true);
         }
     }
 }

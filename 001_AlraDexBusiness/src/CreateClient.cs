@@ -488,6 +488,7 @@ namespace AlraDex.Business
                 //display of the doctors and departments
                 if (objPropInsert.rtncode == 2)
                 {
+                    cmd.Parameters.Clear();
                     cmd.CommandType = CommandType.StoredProcedure;
                     cmd.CommandText = "sp_all_doctors";
 
@@ -501,7 +502,7 @@ namespace AlraDex.Business
 
                 if (objPropInsert.rtncode == 1)
                 {
-
+                    cmd.Parameters.Clear();
                     cmd.CommandType = CommandType.StoredProcedure;
                     cmd.CommandText = "sp_Number_Department";
                
@@ -858,6 +859,7 @@ namespace AlraDex.Business
                 {
                     throw ex;
                 }
+                throw ex;
             }
 
         }

@@ -41,8 +41,7 @@ namespace AlraDex.Business
 		DataColumn col1 = new DataColumn();
 		DataColumn col2 = new DataColumn();
 		/// <summary>
-		/// Result set returned by both import methods. HTMLDataInsert clears it before use.
-		/// getDataForInsertJobs adds its tables to it as it stands.
+		/// Result set returned by both import methods; each import starts a new one.
 		/// </summary>
 		DataSet SET = new DataSet(); //(12-21-04)
 		//Dept table for duplicate dept entries which is not in dept table.
@@ -52,16 +51,16 @@ namespace AlraDex.Business
 		int tempFlag = 0;
 		string midName = "";
 		/// <summary>
-		/// C, D and F are set to 1 once the matching column has been added, and are never set back
-		/// to 0 by the code here. They survive between calls on the same instance.
+		/// C, D and F are set to 1 once the matching column has been added. Each import sets them
+		/// back to 0 with its new tables and columns.
 		/// </summary>
 		int C = 0;
 		int D = 0;
 		int F = 0;
 		SqlParameter prmSql;
 		SqlParameter prmsql;
-		private static string id;
-		private static string newlinremoved;
+		private string id;
+		private string newlinremoved;
 		private int rtVal;
 
 		/// <summary>
@@ -362,19 +361,15 @@ namespace AlraDex.Business
 		/// </summary>
 		public string finalFile(string path)
 		{
-			string[] strarr;
 			int cnt = 0;			
 			try
 			{
 				while(File.Exists(path)== true)
 				{				
 					cnt = cnt + 1;
-					char[] delimiter = new char[] {'.'};
-					// The split is on every '.' in the whole path. Only the first two pieces are
-					// kept, so a path needs exactly one dot. More dots drop text, and no dot
-					// throws IndexOutOfRange.
-					strarr =path.Split(delimiter);  
-					path = strarr[0] + "_" + cnt + "." + strarr[1];
+					// The number goes before the file's own extension; dots in folder names
+					// are left alone, and a name with no extension gets it at the end.
+					path = Path.ChangeExtension(path, null) + "_" + cnt + Path.GetExtension(path);
 				}
 				return path;
 	
@@ -612,11 +607,13 @@ namespace AlraDex.Business
 				objDataSet = new DataSet();				
 				Tab = new DataTable();
 				Tab1 = new DataTable();                
-				// Fresh tables on each call. The C, D and F flags are not reset, though, so on a
-				// second call through the same instance the columns are not added again.
+				// Fresh tables, flags and columns on each call, so a second call through the same
+				// instance builds its own result.
 				Dt = new DataTable();
 				objDataSet = SET1;
-				SET.Clear();
+				SET = new DataSet();
+				C = D = F = 0;
+				col = new DataColumn(); col1 = new DataColumn(); col2 = new DataColumn();
 
 				count = objDataSet.Tables[0].Rows.Count; 
 				rCount =0;
@@ -795,8 +792,7 @@ namespace AlraDex.Business
 					catch(Exception ex)
 					{
 						// These checks compare the exact SQL Server error text. Any other
-						// exception, or a change in the wording, is ignored, and the row is
-						// skipped silently.
+						// exception stops the import and reaches the caller.
 						if(ex.Message == "Violation of UNIQUE KEY constraint 'UQ_joblist_jobno'. Cannot insert duplicate key in object 'JobList'.\r\nThe statement has been terminated.")
 						{
 							DataRow r2 = Dt.NewRow();
@@ -813,7 +809,7 @@ namespace AlraDex.Business
 						}
 						// A NULL CUID is treated as an unknown department and recorded from column
 						// 3.
-						if(ex.Message =="Cannot insert the value NULL into column 'CUID', table 'alradex.dbo.JobList'; column does not allow nulls. INSERT fails.\r\nThe statement has been terminated.")
+						else if(ex.Message =="Cannot insert the value NULL into column 'CUID', table 'alradex.dbo.JobList'; column does not allow nulls. INSERT fails.\r\nThe statement has been terminated.")
 						{
 							DataRow r4 = Tab.NewRow(); // for  duplicate department
 							if (F == 0)
@@ -825,7 +821,7 @@ namespace AlraDex.Business
 							r4["Department"] = objDataSet.Tables[0].Rows[i][3].ToString();
 							Tab.Rows.Add(r4);
 						}
-						if(ex.Message == "Procedure 'sp_joblist_excel' expects parameter '@fname', which was not supplied.")
+						else if(ex.Message == "Procedure 'sp_joblist_excel' expects parameter '@fname', which was not supplied.")
 						{
 							DataRow r6 = Tab1.NewRow(); // for dupliccate dictators
 							if( D == 0 )
@@ -836,6 +832,10 @@ namespace AlraDex.Business
 							}
 							r6["Dictator"] = objDataSet.Tables[0].Rows[i]["Dictator"].ToString();
 							Tab1.Rows.Add(r6);
+						}
+						else
+						{
+							throw ex;
 						}
 					}
 				}
@@ -1123,7 +1123,7 @@ namespace AlraDex.Business
 		/// <summary>
 		/// When the employee-client pair already exists, the insert fails on one of two unique
 		/// keys. In that case the same values are sent through sp_update_EmployeeClients instead.
-		/// Any other failure is not rethrown.
+		/// Any other failure is rethrown.
 		/// </summary>
 		public void assignJobsAndEmployees(PropertyMain objPropAssign)
 		{
@@ -1160,7 +1160,7 @@ namespace AlraDex.Business
 				
 					objDataComm.InsertUserDetails(cmd);
 				}
-				if(ex.Message =="Violation of UNIQUE KEY constraint 'UN_empclient_eid_cuid'. Cannot insert duplicate key in object 'EmpClient'.\r\nThe statement has been terminated.")
+				else if(ex.Message =="Violation of UNIQUE KEY constraint 'UN_empclient_eid_cuid'. Cannot insert duplicate key in object 'EmpClient'.\r\nThe statement has been terminated.")
 				{
 					SqlCommand cmd = new SqlCommand();
 					cmd.CommandType =CommandType.StoredProcedure;
@@ -1174,6 +1174,10 @@ namespace AlraDex.Business
 					prmSql.Value =objPropAssign.updatedUID;
 				
 					objDataComm.InsertUserDetails(cmd);
+				}
+				else
+				{
+					throw ex;
 				}
 			}
 		}
@@ -1480,8 +1484,8 @@ namespace AlraDex.Business
 		/// <summary>
 		/// Import for the other spreadsheet layout. The headers are wrapped in non-breaking spaces
 		/// (U+00A0), and lookups by those exact names fail on plain-space headers. Names arrive as
-		/// "LAST, FIRST" and are split on commas. Results go into the same SET and tables as
-		/// HTMLDataInsert, but SET is not cleared first.
+		/// "LAST, FIRST" and are split on commas. Results go into a new SET with the same tables as
+		/// HTMLDataInsert.
 		/// </summary>
 		public DataSet getDataForInsertJobs(DataSet insDS, int objcid, int UID)
 		{
@@ -1498,6 +1502,9 @@ namespace AlraDex.Business
 				objPropJobs = new PropertyMain();
 				objDataSet = new DataSet();
 				objDataSet = insDS;
+				SET = new DataSet(); Dt = new DataTable(); Tab = new DataTable(); Tab1 = new DataTable();
+				C = D = F = 0;
+				col = new DataColumn(); col1 = new DataColumn(); col2 = new DataColumn();
 				count = objDataSet.Tables[0].Rows.Count;
 				rCount = 0;
 				for(int i=0 ;i<count;i++)
@@ -1660,7 +1667,7 @@ namespace AlraDex.Business
 							rowJob["JobNumber"] = objDataSet.Tables[0].Rows[i][0].ToString();
 							Dt.Rows.Add(rowJob);
 						}
-						if(ex.Message =="Cannot insert the value NULL into column 'CUID', table 'alradex.dbo.JobList'; column does not allow nulls. INSERT fails.\r\nThe statement has been terminated.")
+						else if(ex.Message =="Cannot insert the value NULL into column 'CUID', table 'alradex.dbo.JobList'; column does not allow nulls. INSERT fails.\r\nThe statement has been terminated.")
 						{
 							DataRow rowDept = Tab.NewRow(); // for  duplicate department
 							if( F == 0 )
@@ -1671,6 +1678,10 @@ namespace AlraDex.Business
 							}
 							rowDept["Department"] = objDataSet.Tables[0].Rows[i][4].ToString();
 							Tab.Rows.Add(rowDept);
+						}
+						else
+						{
+							throw ex;
 						}
 					}
 				}
@@ -1726,6 +1737,10 @@ namespace AlraDex.Business
 			{				
 				if(ex.Message == "Violation of UNIQUE KEY constraint 'UQ_joblist_jobno'. Cannot insert duplicate key in object 'JobList'.\r\nViolation of UNIQUE KEY constraint 'UQ_joblist_jobno'. Cannot insert duplicate key in object 'JobList'.\r\nThe statement has been terminated.\r\nThe statement has been terminated.")
 				{
+				}
+				else
+				{
+					throw ex;
 				}
 			}
 		}

@@ -3,8 +3,8 @@
  * reads go through Get and come back as a DataSet, and writes go through InsertUserDetails.
  * Several methods switch on PropertyMain.condition to choose a procedure, and the same number
  * means different things in different methods. The write methods and chechForDuplictaion build on
- * the cmdSqlCommand field, while the read methods each make a local command, so only the first
- * group shares state across calls. Every catch rethrows, so all errors reach the caller.
+ * the cmdSqlCommand field, each starting it anew, while the read methods each make a local command.
+ * Every catch rethrows, so all errors reach the caller.
  */
 using System;
 
@@ -17,9 +17,8 @@ namespace AlraDex.Business
     public class CreateUser
     {
         /// <summary>
-        /// Shared by DeleteEmployee, RestoreEmployee, updatePassword and insertCreateUser, which
-        /// set its type and text and add parameters to it. chechForDuplictaion assigns a new
-        /// SqlCommand to this field before use.
+        /// Used by DeleteEmployee, RestoreEmployee, updatePassword, insertCreateUser and
+        /// chechForDuplictaion, each of which assigns a new SqlCommand to this field before use.
         /// </summary>
         SqlCommand cmdSqlCommand = new SqlCommand();
         /// <summary>
@@ -44,8 +43,8 @@ namespace AlraDex.Business
                 int i;
                 SqlCommand cmd = new SqlCommand();
 
-                // Setting type and text on the shared field overwrites what an earlier call on
-                // this instance left there.
+                // A new command, so no parameter from an earlier call on this instance is sent.
+                cmdSqlCommand = new SqlCommand();
                 cmdSqlCommand.CommandType = CommandType.StoredProcedure;
                 cmdSqlCommand.CommandText = "sp_Del_Emp";
                 prmSql = cmdSqlCommand.Parameters.Add("@Eid", SqlDbType.Int);
@@ -72,6 +71,7 @@ namespace AlraDex.Business
             {
                 SqlCommand cmd = new SqlCommand(); 
 
+                cmdSqlCommand = new SqlCommand();
                 cmdSqlCommand.CommandType = CommandType.StoredProcedure;
                 cmdSqlCommand.CommandText = "sp_Restore_Emp";
                 prmSql = cmdSqlCommand.Parameters.Add("@Eid", SqlDbType.Int);
@@ -93,6 +93,7 @@ namespace AlraDex.Business
             {
                 // Sends eid as VarChar(100) here, though DeleteEmployee sends it as Int. The
                 // create and update dates are also declared VarChar(100) rather than a date type.
+                cmdSqlCommand = new SqlCommand();
                 cmdSqlCommand.CommandType = CommandType.StoredProcedure;
                 cmdSqlCommand.CommandText = "sp_update_pwd";
                 prmSql = cmdSqlCommand.Parameters.Add("@Eid", SqlDbType.VarChar, 100);
@@ -175,6 +176,7 @@ namespace AlraDex.Business
                 // condition here picks the write and is numbered differently from
                 // chechForDuplictaion: 3 runs sp_AddUpdEmployee_Others, 2 runs sp_Upd_Employee and
                 // 1 runs sp_Add_Employee1, each with its own extra parameters.
+                cmdSqlCommand = new SqlCommand();
                 cmdSqlCommand.CommandType = CommandType.StoredProcedure;
 
                 if (objPropInsert.condition == 3)

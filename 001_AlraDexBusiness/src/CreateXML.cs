@@ -2,7 +2,7 @@
  * Serializes an object to Users\<userDir>\<third dotted part of its type name>.xml under the
  * application base directory, and rejects any path that resolves outside Users. The file is first
  * created empty, then written by XmlSerializer through a UTF-8 XmlTextWriter. Every exception,
- * including that rejection, is only printed to the console.
+ * including that rejection, is printed to the console and rethrown.
  */
 using System;
 using System.Text;
@@ -42,12 +42,19 @@ namespace AlraDex.Business
                 FileStream outputStream = new FileStream(xmlPath, FileMode.Create);
                 outputStream.Close();
                 XmlTextWriter xtw = new XmlTextWriter(xmlPath, System.Text.Encoding.UTF8);
-                serializer.Serialize(xtw, pObject);
-                xtw.Close();
+                try
+                {
+                    serializer.Serialize(xtw, pObject);
+                }
+                finally
+                {
+                    xtw.Close();
+                }
             }
             catch (Exception e)
             {
                 Console.WriteLine(e);
+                throw e;
             }
         }
     }

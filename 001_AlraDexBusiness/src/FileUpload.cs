@@ -137,6 +137,11 @@ namespace AlraDex.Business
 
             FileInfo resfolderPath = new FileInfo(Destination + Path.DirectorySeparatorChar + zipFileName + ".zip");
 
+            // Files left in TempZipFile by an earlier run that failed are not packed again.
+            if (Directory.Exists(Destination + Path.DirectorySeparatorChar + "TempZipFile" + Path.DirectorySeparatorChar))
+            {
+                Directory.Delete(Destination + Path.DirectorySeparatorChar + "TempZipFile" + Path.DirectorySeparatorChar, true);
+            }
             if (!Directory.Exists(Destination + Path.DirectorySeparatorChar + "TempZipFile" + Path.DirectorySeparatorChar))
             {
                 Directory.CreateDirectory(Destination + Path.DirectorySeparatorChar + "TempZipFile" + Path.DirectorySeparatorChar);
@@ -163,8 +168,6 @@ namespace AlraDex.Business
             try
             {
           
-                // Every file already in TempZipFile is packed, including files left there from
-                // earlier runs.
                 string[] filenames = Directory.GetFiles(tempSource);
                 using (var s = new ZipOutputStream(File.Create(Destination + Path.DirectorySeparatorChar + zipFileName + ".zip")))
                 {
@@ -382,9 +385,9 @@ namespace AlraDex.Business
             }
 
         }
-        public FileUpload this[int Index]
+        public object this[int Index]
         {
-            get { return (FileUpload)List[Index]; }
+            get { return List[Index]; }
         }
 
         public void GetFilefromFolder(string Directory)
@@ -436,8 +439,8 @@ namespace AlraDex.Business
         }
 
         /// <summary>
-        /// Replaces the list contents with ClsGetCUIMD rows. The reader is left open if a row fails
-        /// to convert.
+        /// Replaces the list contents with ClsGetCUIMD rows. The reader is closed if a row fails to
+        /// convert.
         /// </summary>
         public void _GetCUMID(Int64 CUID)
         {
@@ -458,6 +461,7 @@ namespace AlraDex.Business
             }
             catch (Exception ex)
             {
+                if (_dr != null) _dr.Close();
                 throw ex;
             }
 

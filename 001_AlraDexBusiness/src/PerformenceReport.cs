@@ -39,10 +39,10 @@ namespace AlraDex.Business
                     prmSql = cmdSqlCommand.Parameters.Add("@lastname", SqlDbType.VarChar, 100);
                     prmSql.Value = lastname;
 
-                    prmSql = cmdSqlCommand.Parameters.Add("@dtFrom", SqlDbType.VarChar, 100);
+                    prmSql = cmdSqlCommand.Parameters.Add("@dtFrom", SqlDbType.DateTime);
                     prmSql.Value = dictation;
 
-                    prmSql = cmdSqlCommand.Parameters.Add("@dtTo", SqlDbType.VarChar, 100);
+                    prmSql = cmdSqlCommand.Parameters.Add("@dtTo", SqlDbType.DateTime);
                     prmSql.Value = dtDateOfDictation;
 
 
@@ -112,6 +112,7 @@ namespace AlraDex.Business
                 {
                     strLdtCount = c["TotalLineCount"].ToString();
                 }
+                c.Close();
 
                 dr = objReport.GetReportData("sp_Performancereport", Process, Users, Clients, Search, FromDate, ToDate, mark);
                 count = 0;
@@ -153,11 +154,11 @@ namespace AlraDex.Business
 
         }
 
-        public new PerformenceReport this[int Index]
+        public new PerformenceReport_Properties this[int Index]
         {
             get
             {
-                return ((PerformenceReport)(List[Index]));
+                return ((PerformenceReport_Properties)(List[Index]));
             }
         }
 

@@ -18,9 +18,9 @@ namespace AlraDex.Business
         /// namespace.
         /// </summary>
         AlraDex.Data.UploadDownloadHistory objDAL = new AlraDex.Data.UploadDownloadHistory();
-        public UploadDownloadHistory this[int Index]
+        public UploadDownloadHistory_Properties this[int Index]
         {
-            get { return (UploadDownloadHistory)List[Index]; }
+            get { return (UploadDownloadHistory_Properties)List[Index]; }
         }
         
         public IDataReader Getuploaddownloaddetails()
@@ -67,6 +67,7 @@ namespace AlraDex.Business
             }
             catch (Exception p)
             {
+                if (idr != null) idr.Close();
                 throw p;
             }
 

@@ -596,15 +596,16 @@ namespace AlraDex.Business
             object[] oArgs38 = { "SubjectFormat",false ,MsoDocProperties.msoPropertyTypeString,objTemp.strSubjectNameFormat };
             oDpType.InvokeMember("Add", BindingFlags.InvokeMethod, null, oDp, oArgs38);
 
-            // The age counts calendar years only. Example: born December 1980 and run in January
-            // 2020 gives 40, even though the birthday has not yet come.
+            // The age counts whole years: born December 1980 and run in January 2020 gives 39,
+            // since the birthday has not yet come.
             try
             {
                 System.DateTime DateOfBirth = objTemp.dtDateOfBirth;
                 int Age = System.DateTime.Now.Year - DateOfBirth.Year;
-                // A zero or negative difference, such as a birth date in the current or a future
-                // year, stores an empty AGE.
-                if (Age > 0)
+                if (DateOfBirth.Date > System.DateTime.Today.AddYears(-Age)) Age--;
+                // An age of zero or less, such as a birth date in the last year or in the future,
+                // and the 1 January 1900 "no date" value store an empty AGE.
+                if (Age > 0 && DateOfBirth != new System.DateTime(1900, 1, 1))
                 {
                     object[] oArgs39 = { "AGE", false, MsoDocProperties.msoPropertyTypeString, Age.ToString() };
                     oDpType.InvokeMember("Add", BindingFlags.InvokeMethod, null, oDp, oArgs39);
@@ -633,7 +634,7 @@ namespace AlraDex.Business
                 
                 object p = oDpType.InvokeMember("Item", BindingFlags.GetProperty, null, oDp, new object[] { "mrNum" });
                 Type oDpType2 = p.GetType();
-                string str = oDpType2.InvokeMember("Delete", BindingFlags.GetProperty, null, p, new object[] { }).ToString();
+                oDpType2.InvokeMember("Delete", BindingFlags.InvokeMethod, null, p, new object[] { });
                     
             }
             catch (Exception ex)
@@ -698,7 +699,7 @@ namespace AlraDex.Business
 
         /// <summary>
         /// The oDoc parameter hides the field of the same name. Author and Comments go to the
-        /// passed document, but the three reads below come from the field document.
+        /// passed document, and the three reads below come from it too.
         /// </summary>
         public void UpdateCustDocPropertyForMT(Word.Document oDoc, String init)
         {
@@ -711,9 +712,9 @@ namespace AlraDex.Business
                   null, oDp, oArgs);
 
               
-                string tdic = GetCustDocPropValue("mtIni");
-                string tmr = GetCustDocPropValue("mrNum");
-                string tdbr = GetCustDocPropValue("dateOfBir");
+                string tdic = GetCustDocPropValue(oDoc, "mtIni");
+                string tmr = GetCustDocPropValue(oDoc, "mrNum");
+                string tdbr = GetCustDocPropValue(oDoc, "dateOfBir");
                 // Unlike the QA path, the init written into the middle slot is lower-cased.
                 object[] oArgs5 = { "Comments", "E0|M0|BH0|Mc0|TP0+" + tdic.ToLower() + "|" + init.ToLower()
                                                 + "|MR" + tmr + "|DOB"+tdbr };
@@ -1205,8 +1206,8 @@ namespace AlraDex.Business
                     bookName = bookName + "PACCNUM;";
                 }
 
-                // strDictatePhysician must not be null, or Split throws, the exception is
-                // swallowed, and the list stops here.
+                // strDictatePhysician must not be null, or Split throws and the exception reaches
+                // the caller.
                 string[] dName = propDemogTemp.strDictatePhysician.Split('*');
                 if (propIsBookmark.isDictatePhysician)
                 {
@@ -1342,6 +1343,7 @@ namespace AlraDex.Business
             catch (Exception ex)
             {
                 ex.ToString();
+                throw;
             }
             
             return bookName;

@@ -148,12 +148,8 @@ namespace AlraDex.Business
                 wdDoc.Unprotect(ref Password);
                 wdDoc.TrackRevisions = true;
                 wdDoc.AcceptAllRevisions();
-                // This toggles ShowRevisions rather than setting it, so the final state depends on
-                // how the file was saved.
-                if (wdDoc.ShowRevisions == true)
-                    wdDoc.ShowRevisions = false;
-                else
-                    wdDoc.ShowRevisions = true;
+                // The QA copy hides the revisions, however the file was saved.
+                wdDoc.ShowRevisions = false;
 
                 wdDoc.Protect(Word.WdProtectionType.wdAllowOnlyFormFields, ref Password, ref Password);
                 
@@ -363,9 +359,7 @@ namespace AlraDex.Business
             catch (Exception ex)
             {
                 CommonUtility.WriteLogFile(this.GetType().Name, "Err Message:", ex.StackTrace.ToString());
-               // Every exception is logged with its stack trace. Only the message about an
-               // already-unprotected document is rethrown; all others are dropped and the method
-               // returns newFileName as it stands.
+               // Every exception is logged with its stack trace and rethrown.
                if (ex.Message == "This file could not be found." + "Try one or more of the following:" + "* Check the spelling of the name of the document." + "* Try a different file name." + " (D:\\AlraDexData\\Template\\Temp02.dot)")
                 {
                 }
@@ -379,6 +373,7 @@ namespace AlraDex.Business
                 {
                     throw ex;
                 }
+                throw ex;
             }
 
             return newFileName;

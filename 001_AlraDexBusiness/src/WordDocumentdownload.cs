@@ -30,8 +30,14 @@ namespace AlraDex.Business
             byte[] DocumentForDownload = null;
             DocumentForDownload = DownloadFile(filepath);
             stream = new FileStream(targetPath, FileMode.Create);
-            stream.Write(DocumentForDownload, 0, DocumentForDownload.Length);
-            stream.Close();
+            try
+            {
+                stream.Write(DocumentForDownload, 0, DocumentForDownload.Length);
+            }
+            finally
+            {
+                stream.Close();
+            }
             stream = null;
         }
 
@@ -48,16 +54,22 @@ namespace AlraDex.Business
             FileStream stream = null;
             stream = File.Open(FName, FileMode.Open, FileAccess.Read);
             byte[] buf = new byte[stream.Length];
-            stream.Read(buf, 0, (int)stream.Length);
-            stream.Close();
+            try
+            {
+                stream.Read(buf, 0, (int)stream.Length);
+            }
+            finally
+            {
+                stream.Close();
+            }
             return buf;
         }
 
-        public new WordDocumentdownload this[int Index]
+        public new WordDocumentdownload_Properties this[int Index]
         {
             get
             {
-                return ((WordDocumentdownload)(List[Index]));
+                return ((WordDocumentdownload_Properties)(List[Index]));
             }
         }
 
@@ -86,6 +98,7 @@ namespace AlraDex.Business
             }
             catch (Exception ex)
             {
+                if (DR != null) DR.Close();
                 throw ex;
             }
         }
@@ -110,6 +123,11 @@ namespace AlraDex.Business
 
             FileInfo zipFile = new FileInfo(Destination + Path.DirectorySeparatorChar + FileName + ".zip");
 
+            // Files left in TempZipFile by an earlier run that failed are not packed again.
+            if (Directory.Exists(Destination + Path.DirectorySeparatorChar + "TempZipFile" + Path.DirectorySeparatorChar))
+            {
+                Directory.Delete(Destination + Path.DirectorySeparatorChar + "TempZipFile" + Path.DirectorySeparatorChar, true);
+            }
             if (!(Directory.Exists(Destination + Path.DirectorySeparatorChar + "TempZipFile" + Path.DirectorySeparatorChar)))
             {
                 Directory.CreateDirectory(Destination + Path.DirectorySeparatorChar + "TempZipFile" + Path.DirectorySeparatorChar);
@@ -130,7 +148,7 @@ namespace AlraDex.Business
                     {
                         Directory.Delete(temp, true);
 
-                        return filepath;
+                        return filepath = "Files not downloaded";
                     }
                 }
                 else

@@ -62,10 +62,12 @@ namespace AlraDex.Data
             }
             catch (Exception ex)
             { 
+                throw ex;
             }
-            // This read runs even when the procedure failed, because the catch above swallows the
-            // error. If Open failed, it reads the command from the previous call or the empty
-            // field command, and the cast or Trim can then throw.
+            finally
+            {
+                objConnection.Close();
+            }
             this.returnfilename = (string)objCommand.Parameters["@JobNo"].Value;
              return this.returnfilename.Trim();
         }
@@ -86,7 +88,7 @@ namespace AlraDex.Data
 
         /// <summary>
         /// Leaves the connection open and hands it to the returned reader. The caller must close
-        /// the reader, and closing the reader does not close the connection.
+        /// the reader, and closing the reader closes the connection.
         /// </summary>
         public IDataReader Getfildetails(string doctorename, int CUID)
         {
@@ -107,11 +109,12 @@ namespace AlraDex.Data
 
 
                 IDataReader objDataReader = null;
-                objDataReader = objCommand.ExecuteReader();
+                objDataReader = objCommand.ExecuteReader(CommandBehavior.CloseConnection);
                 return objDataReader;
             }
             catch (Exception exp)
             {
+                this.objConnection.Close();
                 throw exp;
             }
         }
@@ -136,11 +139,12 @@ namespace AlraDex.Data
 
 
                 IDataReader objDataReader = null;
-                objDataReader = objCommand.ExecuteReader();
+                objDataReader = objCommand.ExecuteReader(CommandBehavior.CloseConnection);
                 return objDataReader;
             }
             catch (Exception e)
             {
+                this.objConnection.Close();
                 throw e;
             }
         }
@@ -183,6 +187,10 @@ namespace AlraDex.Data
             {
                 return "False";
             }
+            finally
+            {
+                objConnection.Close();
+            }
 
             return "True";
         }
@@ -215,12 +223,16 @@ namespace AlraDex.Data
             {
                 return "False";
             }
-            
+            finally
+            {
+                objConnection.Close();
+            }
            
         }
 
         /// <summary>
-        /// As with the other reader methods, the open connection stays with the returned reader.
+        /// As with the other reader methods, the open connection stays with the returned reader
+        /// until the caller closes it.
         /// </summary>
         public IDataReader GetHospitals()
         {
@@ -234,11 +246,12 @@ namespace AlraDex.Data
 
 
                 IDataReader objDataReader = null;
-                objDataReader = objCommand.ExecuteReader();
+                objDataReader = objCommand.ExecuteReader(CommandBehavior.CloseConnection);
                 return objDataReader;
             }
             catch (Exception e)
             {
+                this.objConnection.Close();
                 throw e;
             }
         }
@@ -262,11 +275,12 @@ namespace AlraDex.Data
 
 
                 IDataReader objDataReader = null;
-                objDataReader = objCommand.ExecuteReader();
+                objDataReader = objCommand.ExecuteReader(CommandBehavior.CloseConnection);
                 return objDataReader;
             }
             catch (Exception e)
             {
+                this.objConnection.Close();
                 throw e;
             }
         }
@@ -290,11 +304,12 @@ namespace AlraDex.Data
 
 
                 IDataReader objDataReader = null;
-                objDataReader = objCommand.ExecuteReader();
+                objDataReader = objCommand.ExecuteReader(CommandBehavior.CloseConnection);
                 return objDataReader;
             }
             catch (Exception e)
             {
+                this.objConnection.Close();
                 throw e;
             }
         }
@@ -325,6 +340,11 @@ namespace AlraDex.Data
             catch (Exception exp)
             {
                 string strMessage = exp.Message;
+                throw exp;
+            }
+            finally
+            {
+                objConnection.Close();
             }
             this.returnfilename = (string)objCommand.Parameters["@JobNo"].Value;
             return this.returnfilename.Trim();

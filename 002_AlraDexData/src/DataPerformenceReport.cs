@@ -56,11 +56,12 @@ namespace AlraDex.Data
                 parameter = objCommand.Parameters.Add("@Mark", SqlDbType.Int);
                 parameter.Value = mark;
                 IDataReader objDataReader = null;
-                objDataReader = objCommand.ExecuteReader();
+                objDataReader = objCommand.ExecuteReader(CommandBehavior.CloseConnection);
                 return objDataReader;
             }
             catch (Exception exp)
             {
+                this.objConnection.Close();
                 throw exp;
             }
         }

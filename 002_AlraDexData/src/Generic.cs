@@ -211,7 +211,8 @@ namespace AlraDex.Data
         }
 
         /// <summary>
-        /// The connection stays open with the returned reader, so the caller must close it.
+        /// The connection stays open with the returned reader, so the caller must close the reader,
+        /// which closes the connection.
         /// </summary>
         public IDataReader GetGridToExport(SqlCommand com)
         {
@@ -230,12 +231,13 @@ namespace AlraDex.Data
 
                 objConnection.Open();
                 com.Connection = objConnection;
-                objDataReader = com.ExecuteReader();
+                objDataReader = com.ExecuteReader(CommandBehavior.CloseConnection);
                 return objDataReader;
 
             }
             catch (Exception exp)
             {
+                objConnection.Close();
                 throw exp;
             }
         }

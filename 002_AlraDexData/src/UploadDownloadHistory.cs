@@ -7,7 +7,7 @@ using System.Configuration;
 namespace AlraDex.Data
 {
     /// <summary>
-    /// The returned reader keeps its connection open until the caller closes it.
+    /// The returned reader keeps its connection open until the caller closes the reader.
     /// </summary>
     public class UploadDownloadHistory
     {
@@ -48,11 +48,12 @@ namespace AlraDex.Data
 
 
                 IDataReader objDataReader = null;
-                objDataReader = objCommand.ExecuteReader();
+                objDataReader = objCommand.ExecuteReader(CommandBehavior.CloseConnection);
                 return objDataReader;
             }
             catch (Exception e)
             {
+                this.objConnection.Close();
                 throw e;
             }
         }

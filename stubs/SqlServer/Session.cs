@@ -215,6 +215,8 @@ sealed class Session(TcpClient client, string mariaDb)
             {
                 var d = decl?.FirstOrDefault(x => x.Name.Equals(p.Name.TrimStart('@'), StringComparison.OrdinalIgnoreCase));
                 if (decl != null && d == null) throw new TdsError(8145, $"{p.Name} is not a parameter for procedure {name}.");
+                if (ps.Count(x => x.Name.Equals(p.Name, StringComparison.OrdinalIgnoreCase)) > 1)
+                    throw new TdsError(8143, $"Parameter '{p.Name}' was supplied multiple times.");
                 if (p.Output && d is { IsOut: false })
                     throw new TdsError(8162, $"The formal parameter \"{p.Name}\" was not declared as an OUTPUT parameter, but the actual parameter passed in requested output.");
             }

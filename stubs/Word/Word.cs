@@ -489,10 +489,7 @@ namespace Microsoft.Office.Core
         /// <summary>Only string properties are made, so values are kept as text (null as "").</summary>
         public object Value { get => text; set => text = Convert.ToString(value) ?? ""; }
 
-        /// <summary>
-        /// Removes the property. The code reaches it with BindingFlags.GetProperty, so it is a
-        /// property; it answers true.
-        /// </summary>
-        public bool Delete { get { owner.Remove(this); return true; } }
+        /// <summary>Removes the property.</summary>
+        public void Delete() { owner.Remove(this); }
     }
 }

@@ -84,6 +84,7 @@ namespace AlraDex.Tests
             Assert.Equal(2, Rows(cc.BindGridViewChild(new PropertyMain { condition = 1, cid = cid })).Count);
             Assert.Equal(2, Rows(cc.BindGridViewChild(new PropertyMain { condition = 100, cuid = cuid })).Count);
             Assert.Equal(2, Convert.ToInt32(Rows(cc.BindGridViewChild(new PropertyMain { rtncode = 1, cid = cid }))[0]["NumberOfDepartments"]));
+            Assert.Equal(2, Convert.ToInt32(Rows(cc.BindGridViewChild(new PropertyMain { condition = 1, rtncode = 1, cid = cid }))[0]["NumberOfDepartments"]));
 
             cc.updateuserClient(new PropertyMain { cuid = cuid, shortname = "s3" + s, department = "Ward" + s, userid = "l3" + s, password = "pw3", createdate = "1/2/2020", updatedate = "3/4/2021 10:00:00 AM" });
             var d = Row(cc.BindGridViewChild(new PropertyMain { condition = 0, company = "H" + s }), "CUID", cuid);
@@ -109,6 +110,8 @@ namespace AlraDex.Tests
                 Assert.Equal(message, e.Message);
                 Assert.Empty(Rows(new LogClass().IsUserAuthenticated(new PropLogin { username = user + s, password = "pw" })));
             }
+            Assert.ThrowsAny<Exception>(() => cc.Addclientuser(new PropertyMain { company = "None" + s, shortname = "d4" + s, department = "Lab", userid = "x4" + s, password = "pw", ipaddress = "::1", updatedUID = 1 }));
+            Assert.Empty(Rows(new LogClass().IsUserAuthenticated(new PropLogin { username = "x4" + s, password = "pw" })));
             Assert.Equal(1, Convert.ToInt32(Rows(cc.NumberOfDeptNChildGrid(new PropertyMain { cid = cid }))[0]["NumberOfDepartments"]));
         }
 

@@ -40,6 +40,13 @@ namespace AlraDex.Tests
             Assert.Equal(3, Convert.ToInt32(r[0]["UType"]));
             Assert.Equal("QA", r[0]["UserMode"]);
             Assert.Empty(SignIn(p.userid, "wrong"));
+
+            // The duplicate check and the insert on one instance, as the add screen makes them.
+            var q = Emp(Guid.NewGuid().ToString("N")[..8]);
+            var u = new CreateUser();
+            Assert.Empty(Rows(u.chechForDuplictaion(q)));
+            u.insertCreateUser(q);
+            Assert.Single(SignIn(q.userid, q.password));
         }
 
         [Fact]
@@ -101,12 +108,13 @@ namespace AlraDex.Tests
             var p = Add(3);
             var list = new PropertyMain { condition = 1 };
             var deleted = new PropertyMain { workstn = 3 };
+            var u = new CreateUser();
             Assert.True(Has(new CreateUser().BindGridView(list), p.eid));
-            Assert.Equal(2, new CreateUser().DeleteEmployee(new PropertyMain { eid = p.eid, lid = 1 }));
+            Assert.Equal(2, u.DeleteEmployee(new PropertyMain { eid = p.eid, lid = 1 }));
             Assert.False(Has(new CreateUser().BindGridView(list), p.eid));
             Assert.True(Has(new CreateUser().BindDeletedData(deleted), p.eid));
             Assert.Empty(SignIn(p.userid, p.password));
-            new CreateUser().RestoreEmployee(new PropertyMain { eid = p.eid });
+            u.RestoreEmployee(new PropertyMain { eid = p.eid });
             Assert.True(Has(new CreateUser().BindGridView(list), p.eid));
             Assert.False(Has(new CreateUser().BindDeletedData(deleted), p.eid));
             Assert.Single(SignIn(p.userid, p.password));

@@ -1,4 +1,7 @@
 using System.Data;
+using System.Data.SqlClient;
+using System.Globalization;
+using System.Reflection;
 using AlraDex.Business;
 using Generic = AlraDex.Data.Generic;
 using Xunit;
@@ -23,7 +26,8 @@ namespace AlraDex.Tests
             Seed.AddDoctor(c.Cuid, "Ann", "Lee");
             var f = new FileUpload();
             f._GetCUMID(c.Cuid);
-            int cumid = (int)f.Cast<ClsGetCUIMD>().Single().CUMID;
+            Assert.Single(f);
+            int cumid = (int)((ClsGetCUIMD)f[0]).CUMID;
             return (c, cumid, (string)Col(f.GetDoctor(cumid), "DoctorName").Single());
         }
 
@@ -51,6 +55,39 @@ namespace AlraDex.Tests
             list.loadFile(doctor, c.Cuid);
             Assert.Equal(new[] { admin + ".wav", again + ".wav", name + ".wav" },
                 list.Cast<WordDocumentdownload_Properties>().Select(p => p.FileName));
+            Assert.Equal(admin + ".wav", list[0].FileName);
+            // A department that is gone: the procedure's error reaches the caller.
+            Assert.ThrowsAny<Exception>(() => new FileUpload().Getfilename(name + ".wav", 0, c.Lid, doctor));
+            Assert.ThrowsAny<Exception>(() => new FileUpload().GetFinalfilename(admin + ".wav", 0, 1, cumid));
+        }
+
+        // The state of the connection a data object used last.
+        static ConnectionState Last(object data) => ((SqlConnection)data.GetType()
+            .GetField("objConnection", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(data)).State;
+
+        [Fact]
+        public void UploadCallsCloseTheirConnections()
+        {
+            var (c, cumid, doctor) = ClientWithDoctor();
+            var d = new AlraDex.Data.DataFileUpload();
+            foreach (Func<IDataReader> read in new Func<IDataReader>[] { d.GetHospitals, () => d.GetDepartment(c.Cid),
+                () => d.GetDoctor(cumid), () => d.GetCUMID(c.Cuid), () => d.Getfildetails(doctor, c.Cuid) })
+            {
+                using (var r = read()) while (r.Read()) { }
+                Assert.Equal(ConnectionState.Closed, Last(d));
+            }
+            string name = Seed.Unique("D");
+            d.Getfilename(name + ".wav", name, c.Cuid, c.Lid, doctor);
+            Assert.Equal(ConnectionState.Closed, Last(d));
+            d.GetFinalfilename(name + "a.wav", name + "a", c.Cuid, 1, cumid);
+            Assert.Equal(ConnectionState.Closed, Last(d));
+            d.Insertfeedback(1, 0, 0, 0, 90, "x", name, 1, "QA");
+            Assert.Equal(ConnectionState.Closed, Last(d));
+            d.Feedbackcheck(name, 1, "QA");
+            Assert.Equal(ConnectionState.Closed, Last(d));
+            var h = new AlraDex.Data.UploadDownloadHistory();
+            Col(h.GetUpDownloadHistory(), "CUUID");
+            Assert.Equal(ConnectionState.Closed, Last(h));
         }
 
         [Fact]
@@ -67,6 +104,7 @@ namespace AlraDex.Tests
             var hist = new UploadDownloadHistory();
             hist._Getuploaddownloaddetails();
             var h = hist.Cast<UploadDownloadHistory_Properties>().Single(p => p.FileName == jobno + ".wav");
+            Assert.Same(h, hist[h.SrNo - 1]);
             Assert.Equal(("Uploaded", c.Lid.ToString()), (h.Status, h.UpdatedUId));
             Assert.Contains(jobno + ".wav", Col(new UploadDownloadHistory().Getuploaddownloaddetails(), "FileName"));
 
@@ -118,6 +156,7 @@ namespace AlraDex.Tests
             var r = new PerformenceReport();
             r.GetReport("MT", mt.UserId, c.Company, "", DateTime.Today.AddDays(-1), DateTime.Today.AddDays(1), 1);
             var p = r.Cast<PerformenceReport_Properties>().Single();
+            Assert.Same(p, r[0]);
             Assert.Equal((mt.UserId, "MT", jobs[0], "/final/" + jobs[0] + ".doc", "Radiology", "10", "10"),
                 (p.UserID, p.Usermode, p.JobNo, p.FinalFileName, p.Department, p.LineCount, p.TotalLineCount));
             Assert.Equal(("95.5", "1", "2", "3", "4", "good"),
@@ -146,6 +185,18 @@ namespace AlraDex.Tests
                 c.Company, jobs[0], "", "Doe", dict.Date.AddDays(-1), dict.Date), "JobNo"));
             Assert.Empty(Col(new PerformenceReport().GridViewExport("sp_patient_demographic_report",
                 c.Company, "", "", "", dict.Date.AddDays(1), none), "JobNo"));
+            // The dates go as dates, so a day-first culture finds the same job.
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("en-GB");
+            try
+            {
+                Assert.Equal(new object[] { jobs[0] }, Col(new PerformenceReport().GridViewExport("sp_patient_demographic_report",
+                    c.Company, jobs[0], "", "", dict.Date, dict.Date), "JobNo"));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]

@@ -82,6 +82,11 @@ namespace AlraDex.Tests
             var rows = J.Rows(new CreateJobs().BindGridViewJobsBySearch(new PropertyMain { jobno = jobs[0] }));
             Assert.Equal(new[] { jobs[0], jobs[0] + "_1", jobs[0] + "_2" }, rows.Select(r => (string)r["JobNo"]));
             Assert.All(rows, r => Assert.Equal(3, (int)r["JStatus"]));
+            // Copies that exist already: two give the duplicate-key text, which is passed over;
+            // one gives another text, which reaches the caller.
+            new CreateJobs().DuplicateJobs(new PropertyMain { mark = 2, jlid = (int)J.Job(jobs[0])["JLID"], lid = 1 });
+            Assert.ThrowsAny<Exception>(() => new CreateJobs().DuplicateJobs(new PropertyMain { mark = 1, jlid = (int)J.Job(jobs[0])["JLID"], lid = 1 }));
+            Assert.Equal(3, J.Rows(new CreateJobs().BindGridViewJobsBySearch(new PropertyMain { jobno = jobs[0] })).Length);
         }
 
         [Fact]
@@ -184,7 +189,8 @@ namespace AlraDex.Tests
         {
             var (c, jobs) = Seed.ClientWithJobs(1);
             string good = Seed.Unique("J"), unknownDoc = Seed.Unique("J"), unknownDept = Seed.Unique("J");
-            var set = new CreateJobs().HTMLDataInsert(Seed.JobList((good, c.Company, "John Smith, MD", c.Department),
+            var cj = new CreateJobs();
+            var set = cj.HTMLDataInsert(Seed.JobList((good, c.Company, "John Smith, MD", c.Department),
                 (jobs[0], c.Company, "John Smith", c.Department), (unknownDoc, c.Company, "Jane Doe", c.Department),
                 (unknownDept, c.Company, "John Smith", "Nowhere")), c.Cid, 1);
             Assert.Equal(1, CreateJobs.rCount);
@@ -195,6 +201,15 @@ namespace AlraDex.Tests
             Assert.Equal(3, (int)r["JStatus"]);
             Assert.Equal(new DateTime(2024, 3, 5, 10, 15, 0), r["CreateTime"]);
             Assert.Empty(J.Rows(new CreateJobs().BindGridViewJobsBySearch(new PropertyMain { jobno = unknownDoc })));
+
+            // A second list on the same instance gets a result of its own.
+            var again = cj.HTMLDataInsert(Seed.JobList((good, c.Company, "John Smith", c.Department)), c.Cid, 1);
+            Assert.Equal(new[] { good }, J.Rows(again.Tables["Job"]).Select(r => r[0]));
+            Assert.Empty(again.Tables["Dicta"].Rows);
+            // A row the database cannot take stops the import with its error.
+            var bad = Seed.JobList((Seed.Unique("J"), c.Company, "John Smith", c.Department));
+            bad.Tables[0].Rows[0]["Time"] = "3/5/1024 10:15 EST";
+            Assert.ThrowsAny<Exception>(() => cj.HTMLDataInsert(bad, c.Cid, 1));
         }
 
         [Fact]
@@ -210,7 +225,9 @@ namespace AlraDex.Tests
             t.Rows.Add(good, c.Company, "Smith,A,John", c.Department, "3/5/2024", "x");
             var ds = new DataSet();
             ds.Tables.Add(t);
-            var set = new CreateJobs().getDataForInsertJobs(ds, c.Cid, 1);
+            var cj = new CreateJobs();
+            cj.HTMLDataInsert(Seed.JobList((Seed.Unique("J"), c.Company, "Jane Doe", c.Department)), c.Cid, 1);
+            var set = cj.getDataForInsertJobs(ds, c.Cid, 1);
             Assert.Equal(1, CreateJobs.rCount);
             Assert.Equal(new[] { "Smith, John" }, J.Rows(set.Tables["Dicta"]).Select(r => r[0]));
             Assert.Equal(new[] { c.Company }, J.Rows(set.Tables["Dept"]).Select(r => r[0]));

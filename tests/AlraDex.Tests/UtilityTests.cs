@@ -75,6 +75,9 @@ namespace AlraDex.Tests
             string p = Put("rep.doc", "x");
             Assert.Equal(Path.Combine(dir, "rep_1.doc"), new CreateJobs().finalFile(p));
             Assert.Equal(Path.Combine(dir, "new.doc"), new CreateJobs().finalFile(Path.Combine(dir, "new.doc")));
+            Directory.CreateDirectory(Path.Combine(dir, "v1.2"));
+            File.WriteAllText(Path.Combine(dir, "v1.2", "rep.final.doc"), "x");
+            Assert.Equal(Path.Combine(dir, "v1.2", "rep.final_1.doc"), new CreateJobs().finalFile(Path.Combine(dir, "v1.2", "rep.final.doc")));
         }
 
         [Fact]
@@ -108,7 +111,7 @@ namespace AlraDex.Tests
             Assert.Contains("<username>anne</username>", File.ReadAllText(Path.Combine(users, user, "PropLogin.xml")));
 
             Directory.CreateDirectory(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Outside"));
-            new CreateXML().createObj(new PropLogin(), "../Outside");
+            Assert.Throws<ArgumentException>(() => new CreateXML().createObj(new PropLogin(), "../Outside"));
             Assert.False(File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Outside", "PropLogin.xml")));
         }
 
@@ -120,6 +123,8 @@ namespace AlraDex.Tests
             Directory.CreateDirectory(target);
             new CopyTemplate().copyToUserDir(Put("t.dot", "template"), "MT_J1", user);
             Assert.Equal("template", File.ReadAllText(Path.Combine(target, "MT_J1.doc")));
+            new CopyTemplate().copyToUserDir(Put("t.dot", "template 2"), "MT_J1", user);
+            Assert.Equal("template 2", File.ReadAllText(Path.Combine(target, "MT_J1.doc")));
         }
 
         [Fact]
@@ -160,7 +165,8 @@ namespace AlraDex.Tests
         {
             Put("doc1.doc", "text");
             string dest = Path.Combine(dir, "zip");
-            Directory.CreateDirectory(dest);
+            Directory.CreateDirectory(Path.Combine(dest, "TempZipFile"));
+            File.WriteAllText(Path.Combine(dest, "TempZipFile", "left.doc"), "from a failed run");
             Assert.Equal("", new FileUpload().ZipFolder(dir + "/", dest, "pack", "doc1.doc"));
             using var zip = ZipFile.OpenRead(Path.Combine(dest, "pack.zip"));
             Assert.Equal("doc1.doc", Assert.Single(zip.Entries).Name);

@@ -162,7 +162,22 @@ namespace AlraDex.Tests
             Assert.Equal(("12", "AB", "", new DateTime(2020, 3, 5)), (back.hospital, back.strMTInitial, back.strMRNumber, back.dtDateOfTranscription));
             Assert.Equal(new DateTime(1900, 1, 1), back.dtDateOfBirth);
             Assert.Equal(("J1", "GH", "Dr*Who"), (Prop(d, true, "jobNumber"), Prop(d, true, "client"), Prop(d, true, "dictPhy")));
-            Assert.Equal((DateTime.Now.Year - 1980).ToString(), Prop(d, true, "AGE"));
+            Assert.Equal("29", Age(DateTime.Today.AddDays(1).AddYears(-30)));
+            Assert.Equal("30", Age(DateTime.Today.AddYears(-30)));
+            Assert.Equal("", Age(new DateTime(1900, 1, 1)));
+        }
+
+        // The AGE that CreateCustDocProperty stores for a birth date.
+        string Age(DateTime dob)
+        {
+            var w = new WordApp();
+            w.Open();
+            var j = Job();
+            j.dtDateOfBirth = dob;
+            w.CreateCustDocProperty(j);
+            w.SaveAs(F("age.doc"));
+            w.CloseAll();
+            return Prop(new WordApp().Open(F("age.doc")), true, "AGE");
         }
 
         [Fact]
@@ -178,8 +193,9 @@ namespace AlraDex.Tests
         {
             var w = new WordApp();
             var d = w.Open(MakeDoc("mt.doc"));
+            w.Open(F("other.doc", "word-stand-in\ncustom\tmtIni\tZZ\ncustom\tmrNum\t9\ncustom\tdateOfBir\t1/2/1950\n\nbody"));
             w.UpdateCustDocPropertyForMT(d, "MX");
-            w.Save();
+            d.Save();
             d = new WordApp().Open(F("mt.doc"));
             Assert.Equal(("MX", "E0|M0|BH0|Mc0|TP0+ab|mx|MR|DOB"), (Prop(d, false, "Author"), Prop(d, false, "Comments")));
         }

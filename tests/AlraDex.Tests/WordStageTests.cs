@@ -124,6 +124,8 @@ namespace AlraDex.Tests
             var wp = new WordAppProp { JobNumber = "J9", TemplateName = "J9" };
             Assert.Equal(Qa + "QA_J9.doc", new WordAppTrigger("").getNewWord(new TemplateClass { StrAppendUser = "QA" }, wp, "u"));
             Assert.Equal(Sup + "Sup_J9.doc", new WordAppTrigger("").getNewWord(new TemplateClass { StrAppendUser = "Sup" }, wp, "u"));
+            var missing = new WordAppProp { JobNumber = "J9", TemplateName = Seed.Unique("T"), TemplatePath = Mod };
+            Assert.ThrowsAny<Exception>(() => new WordAppTrigger("").getNewWord(new TemplateClass(), missing, "u"));
         }
 
         [Fact]

@@ -331,16 +331,16 @@ BEGIN
 END //
 DELIMITER ;
 
--- Doctors of live departments: all (GridViewDoctor), of department @cuid and/or client @cid
--- (BindGridViewChild rtncode 2, which also sends @cid when condition is 1); one doctor (DoctorsEdit).
+-- Doctors of live departments: all (GridViewDoctor) or of department @cuid (BindGridViewChild
+-- rtncode 2).
 DROP PROCEDURE IF EXISTS sp_all_doctors;
 DELIMITER //
-CREATE PROCEDURE sp_all_doctors(IN cuid INT, IN cid INT)
+CREATE PROCEDURE sp_all_doctors(IN cuid INT)
 BEGIN
   SELECT d.CUMID, d.CUID, d.FName, d.LName, d.MName, d.Desig, d.MPN, cu.ShortName, cu.Department, c.CID, c.Company
   FROM Doctor d JOIN ClientUser cu ON cu.CUID = d.CUID JOIN Client c ON c.CID = cu.CID
   WHERE d.DelStatus = 0 AND cu.DelStatus = 0 AND c.DelStatus = 0
-    AND (cuid IS NULL OR d.CUID = cuid) AND (cid IS NULL OR c.CID = cid)
+    AND (cuid IS NULL OR d.CUID = cuid)
   ORDER BY c.Company, cu.Department, d.LName, d.FName;
 END //
 DELIMITER ;

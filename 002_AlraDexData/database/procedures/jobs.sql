@@ -102,13 +102,25 @@ END //
 CREATE PROCEDURE Sp_Create_Duplicate_Jobs(IN rowCount INT, IN jlid INT, IN lid INT)
 BEGIN
   DECLARE n INT DEFAULT 1;
+  DECLARE failed INT DEFAULT 0;
+  DECLARE msg VARCHAR(2000);
   WHILE n <= rowCount DO
-    INSERT INTO JobList (JobNo, CID, CUID, CUMID, Length, CreateTime, TAT, Record1, Record2, Record3, JStatus, UpdatedUID)
-    SELECT CONCAT(j.JobNo, '_', n), j.CID, j.CUID, j.CUMID, j.Length, j.CreateTime, j.TAT, j.Record1, j.Record2,
-      j.Record3, 3, lid
-    FROM JobList j WHERE j.JLID = jlid;
+    -- A copy whose number exists already fails alone, as SQL Server's statement error does.
+    IF EXISTS (SELECT 1 FROM JobList j JOIN JobList c ON c.JobNo = CONCAT(j.JobNo, '_', n) WHERE j.JLID = jlid) THEN
+      SET failed = failed + 1;
+    ELSE
+      INSERT INTO JobList (JobNo, CID, CUID, CUMID, Length, CreateTime, TAT, Record1, Record2, Record3, JStatus, UpdatedUID)
+      SELECT CONCAT(j.JobNo, '_', n), j.CID, j.CUID, j.CUMID, j.Length, j.CreateTime, j.TAT, j.Record1, j.Record2,
+        j.Record3, 3, lid
+      FROM JobList j WHERE j.JLID = jlid;
+    END IF;
     SET n = n + 1;
   END WHILE;
+  IF failed > 0 THEN
+    SET msg = CONCAT(REPEAT('Violation of UNIQUE KEY constraint ''UQ_joblist_jobno''. Cannot insert duplicate key in object ''JobList''.\r\n', failed),
+      REPEAT('The statement has been terminated.\r\n', failed - 1), 'The statement has been terminated.');
+    SIGNAL SQLSTATE '23000' SET MYSQL_ERRNO = 1062, MESSAGE_TEXT = msg;
+  END IF;
 END //
 -- insertDrUploadJobs: a waiting job of department @cuid dictated by doctor @diid.
 CREATE PROCEDURE sp_insertJoblistDr(IN cuid INT, IN jobno VARCHAR(100), IN diid INT, IN updatedId INT)
