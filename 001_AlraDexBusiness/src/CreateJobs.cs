@@ -33,9 +33,9 @@ namespace AlraDex.Business
 		//dept table should be declared as global.
 		DataTable Dt = new DataTable();
 		/// <summary>
-		/// These three DataColumn objects are reused every time a Department, Jobnumber or Dictator
-		/// column is added. A DataColumn can belong to only one DataTable at a time, which is why
-		/// the C, D and F flags guard each Columns.Add.
+		/// These three DataColumn objects are the Department, Jobnumber and Dictator columns of an
+		/// import's tables, and each import makes new ones. A DataColumn can belong to only one
+		/// DataTable at a time, which is why the C, D and F flags guard each Columns.Add.
 		/// </summary>
 		DataColumn col = new DataColumn();
 		DataColumn col1 = new DataColumn();

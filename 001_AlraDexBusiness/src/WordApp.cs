@@ -368,10 +368,8 @@ namespace AlraDex.Business
                 oType.InvokeMember("Item", BindingFlags.SetProperty,
                   null, oDp, oArgs5m);
             }
-            // 1 January 1900 marks "no date". The check compares culture-dependent ToString
-            // output, so it only matches where dates print in these month/day forms with AM/PM.
-            if (objTemp.dtDateOfBirth.ToString() == "1/1/1900 12:00:00 AM" || 
-                objTemp.dtDateOfBirth.ToString() == "01/01/1900 12:00:00 AM")
+            // 1 January 1900 marks "no date", whatever the culture.
+            if (objTemp.dtDateOfBirth == new DateTime(1900, 1, 1))
             {
                 object[] oArgs5d = { "Comments", "E0|M0|BH0|Mc0|TP0+"+ objTemp.strMTInitial.ToLower()
                                   +"||MR"+objTemp.strMRNumber+"|DOB" }; 
@@ -603,8 +601,8 @@ namespace AlraDex.Business
                 System.DateTime DateOfBirth = objTemp.dtDateOfBirth;
                 int Age = System.DateTime.Now.Year - DateOfBirth.Year;
                 if (DateOfBirth.Date > System.DateTime.Today.AddYears(-Age)) Age--;
-                // An age of zero or less, such as a birth date in the last year or in the future,
-                // and the 1 January 1900 "no date" value store an empty AGE.
+                // An age of zero or less (a birth date less than a year ago or in the future) and
+                // the 1 January 1900 "no date" value store an empty AGE.
                 if (Age > 0 && DateOfBirth != new System.DateTime(1900, 1, 1))
                 {
                     object[] oArgs39 = { "AGE", false, MsoDocProperties.msoPropertyTypeString, Age.ToString() };

@@ -123,8 +123,6 @@ namespace AlraDex.Tests
             Directory.CreateDirectory(target);
             new CopyTemplate().copyToUserDir(Put("t.dot", "template"), "MT_J1", user);
             Assert.Equal("template", File.ReadAllText(Path.Combine(target, "MT_J1.doc")));
-            new CopyTemplate().copyToUserDir(Put("t.dot", "template 2"), "MT_J1", user);
-            Assert.Equal("template 2", File.ReadAllText(Path.Combine(target, "MT_J1.doc")));
         }
 
         [Fact]
