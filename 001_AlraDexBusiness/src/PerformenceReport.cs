@@ -149,6 +149,8 @@ namespace AlraDex.Business
             }
             catch (Exception ex)
             {
+                if (c != null) c.Close();
+                if (dr != null) dr.Close();
                 throw ex;
             }
 
