@@ -142,11 +142,7 @@ namespace AlraDex.Business
             {
                 Directory.Delete(Destination + Path.DirectorySeparatorChar + "TempZipFile" + Path.DirectorySeparatorChar, true);
             }
-            if (!Directory.Exists(Destination + Path.DirectorySeparatorChar + "TempZipFile" + Path.DirectorySeparatorChar))
-            {
-                Directory.CreateDirectory(Destination + Path.DirectorySeparatorChar + "TempZipFile" + Path.DirectorySeparatorChar);
-
-            }
+            Directory.CreateDirectory(Destination + Path.DirectorySeparatorChar + "TempZipFile" + Path.DirectorySeparatorChar);
 
             string tempSource = Destination + Path.DirectorySeparatorChar + "TempZipFile" + Path.DirectorySeparatorChar;
             string filepath = source + firstname;

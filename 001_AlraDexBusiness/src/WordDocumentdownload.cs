@@ -128,10 +128,7 @@ namespace AlraDex.Business
             {
                 Directory.Delete(Destination + Path.DirectorySeparatorChar + "TempZipFile" + Path.DirectorySeparatorChar, true);
             }
-            if (!(Directory.Exists(Destination + Path.DirectorySeparatorChar + "TempZipFile" + Path.DirectorySeparatorChar)))
-            {
-                Directory.CreateDirectory(Destination + Path.DirectorySeparatorChar + "TempZipFile" + Path.DirectorySeparatorChar);
-            }
+            Directory.CreateDirectory(Destination + Path.DirectorySeparatorChar + "TempZipFile" + Path.DirectorySeparatorChar);
             string temp = Destination + Path.DirectorySeparatorChar + "TempZipFile" + Path.DirectorySeparatorChar;
             for (int i = 0; i < files.Length; i++)
             {
