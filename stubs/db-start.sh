@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # Starts a private MariaDB (data in <repo>/.dbdata, 127.0.0.1:3307) with a fresh database alradex
-# holding 002_AlraDexData/database/*.sql and procedures/*.sql, then the SQL Server stand-in
+# holding AlraDex.Data/database/*.sql and procedures/*.sql, then the SQL Server stand-in
 # (stubs/SqlServer) on 127.0.0.1:1433, and waits until SqlClient can log in. Restarts both if running.
 set -euo pipefail
 REPO="$(cd "$(dirname "$0")/.." && pwd)"
@@ -35,8 +35,8 @@ mariadb-admin --no-defaults --socket="$SOCK" -uroot ping >/dev/null 2>&1 \
 sql() { mariadb --no-defaults --default-character-set=utf8mb4 --socket="$SOCK" -uroot "$@"; }
 sql -e "DROP DATABASE IF EXISTS alradex; CREATE DATABASE alradex CHARACTER SET utf8mb4 COLLATE utf8mb4_general_ci"
 shopt -s nullglob
-for f in $(printf '%s\n' "$REPO"/002_AlraDexData/database/*.sql | LC_ALL=C sort) \
-         $(printf '%s\n' "$REPO"/002_AlraDexData/database/procedures/*.sql | LC_ALL=C sort); do
+for f in $(printf '%s\n' "$REPO"/AlraDex.Data/database/*.sql | LC_ALL=C sort) \
+         $(printf '%s\n' "$REPO"/AlraDex.Data/database/procedures/*.sql | LC_ALL=C sort); do
   sql alradex <"$f" || { echo "db-start: loading $f failed" >&2; exit 1; }
 done
 
