@@ -9,7 +9,8 @@ namespace AlraDex.Business
     {
         public enum selectionClauses { SelectJobsByUserType, SelectJobsByUserID, PatientInfoselect, TemplateNameselection }
 
-        // WordApp.ReadCustDocProp sets conditions = 1 before it inserts, so Reinserting is 1.
+        // WordApp.ReadCustDocProp sets conditions to Reinserting before it inserts, which picks
+        // sp_patientinfo_test in ClassForJobs.insertPatientInfo.
         public enum operators { Jobpicking, JobpickingStatus, Reinserting = 1, UpdatingworkTimeJobs }
     }
 }

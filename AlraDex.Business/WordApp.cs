@@ -829,7 +829,7 @@ namespace AlraDex.Business
                 else
                     propDemogTemp.dtDateOfOperation = Convert.ToDateTime(GetCustDocPropValue(wdDoc, sDateOfOper));
                 // tid must be set before insertPatientInfo, which receives the whole object.
-                propDemogTemp.conditions = 1;
+                propDemogTemp.conditions = (int)ApplicationSettings.operators.Reinserting;
                 ClassForJobs cfj = new ClassForJobs();
                 propDemogTemp.tid = tID;
                 cfj.insertPatientInfo(propDemogTemp);
@@ -919,7 +919,7 @@ namespace AlraDex.Business
                     objPropTemp.dtDateOfOperation = Convert.ToDateTime("01/01/1900");
                 else
                     objPropTemp.dtDateOfOperation = Convert.ToDateTime(GetCustDocPropValue(wdDoc, sDateOfOper));
-                objPropTemp.conditions = 1;
+                objPropTemp.conditions = (int)ApplicationSettings.operators.Reinserting;
                 ClassForJobs cfj = new ClassForJobs();
 
             }
