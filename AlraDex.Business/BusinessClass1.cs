@@ -4,7 +4,7 @@ using System.Data.SqlClient;
 
 namespace AlraDex.Business
 {
-    public class BusinessClass1 : object
+    public class BusinessClass1
     {
         /// <summary>
         /// Runs ts_selectTest with no parameters and returns whatever DataSet the data layer gives

@@ -202,52 +202,52 @@ namespace AlraDex.Business
                     strDate[0] = "0" + strDate[0];
                 }
 
-                if (strDate[0].ToString() == "01")
+                if (strDate[0] == "01")
                 {
                     AlpDate = "Jan";
                 }
 
-                if (strDate[0].ToString() == "02")
+                if (strDate[0] == "02")
                 {
                     AlpDate = "Feb";
                 }
-                if (strDate[0].ToString() == "03")
+                if (strDate[0] == "03")
                 {
                     AlpDate = "Mar";
                 }
-                if (strDate[0].ToString() == "04")
+                if (strDate[0] == "04")
                 {
                     AlpDate = "Apr";
                 }
-                if (strDate[0].ToString() == "05")
+                if (strDate[0] == "05")
                 {
                     AlpDate = "May";
                 }
-                if (strDate[0].ToString() == "06")
+                if (strDate[0] == "06")
                 {
                     AlpDate = "June";
                 }
-                if (strDate[0].ToString() == "07")
+                if (strDate[0] == "07")
                 {
                     AlpDate = "July";
                 }
-                if (strDate[0].ToString() == "08")
+                if (strDate[0] == "08")
                 {
                     AlpDate = "Aug";
                 }
-                if (strDate[0].ToString() == "09")
+                if (strDate[0] == "09")
                 {
                     AlpDate = "Sep";
                 }
-                if (strDate[0].ToString() == "10")
+                if (strDate[0] == "10")
                 {
                     AlpDate = "Oct";
                 }
-                if (strDate[0].ToString() == "11")
+                if (strDate[0] == "11")
                 {
                     AlpDate = "Nov";
                 }
-                if (strDate[0].ToString() == "12")
+                if (strDate[0] == "12")
                 {
                     AlpDate = "Dec";
                 }

@@ -1028,7 +1028,7 @@ namespace AlraDex.Business
                 par.Value = Convert.ToString(EID_Export);
 
                 par = cmd.Parameters.Add("@Jobno", SqlDbType.VarChar, 100);
-                par.Value = Convert.ToString(Jobno_Export);
+                par.Value = Jobno_Export;
 
                 par = cmd.Parameters.Add("@mark", SqlDbType.Int, 0);
                 par.Value = mark_Export;

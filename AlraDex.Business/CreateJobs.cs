@@ -392,18 +392,18 @@ namespace AlraDex.Business
 			{
 				if(!Directory.Exists(Destination+Path.DirectorySeparatorChar+Foldername+Path.DirectorySeparatorChar))
 				{
-					Convert.ToString(Directory.CreateDirectory(Destination+Path.DirectorySeparatorChar+Foldername+Path.DirectorySeparatorChar));
+					Directory.CreateDirectory(Destination+Path.DirectorySeparatorChar+Foldername+Path.DirectorySeparatorChar);
 					DestinationFinal = Destination + Path.DirectorySeparatorChar+Foldername + Path.DirectorySeparatorChar;
 					Destination = DestinationFinal;
 
-					Convert.ToString(Directory.CreateDirectory(Destination+Path.DirectorySeparatorChar+FolderDepartment+Path.DirectorySeparatorChar));
+					Directory.CreateDirectory(Destination+Path.DirectorySeparatorChar+FolderDepartment+Path.DirectorySeparatorChar);
 					DestinationFinal = Destination + Path.DirectorySeparatorChar+FolderDepartment + Path.DirectorySeparatorChar;					
 
 					return DestinationFinal;					
 				}
 				else
 				{
-					Convert.ToString(Directory.CreateDirectory(Destination + Path.DirectorySeparatorChar +Foldername + Path.DirectorySeparatorChar + FolderDepartment + Path.DirectorySeparatorChar));
+					Directory.CreateDirectory(Destination + Path.DirectorySeparatorChar +Foldername + Path.DirectorySeparatorChar + FolderDepartment + Path.DirectorySeparatorChar);
 					DestinationFinal = Destination+Path.DirectorySeparatorChar+Foldername+Path.DirectorySeparatorChar+FolderDepartment+Path.DirectorySeparatorChar;					
 
 					return DestinationFinal;					
@@ -663,14 +663,14 @@ namespace AlraDex.Business
 							os = new ArrayList(strarr);
 							if(os.Count == 1)
 							{
-								objPropJobs.firstName =strarr[0].ToString().Trim();								
+								objPropJobs.firstName =strarr[0].Trim();								
 								objPropJobs.lastName = "";
 								objPropJobs.middlename="";									
 							}
 							if(os.Count == 2)
 							{
-								objPropJobs.firstName =strarr[0].ToString().Trim();								
-								objPropJobs.lastName =strarr[1].ToString().Trim();
+								objPropJobs.firstName =strarr[0].Trim();								
+								objPropJobs.lastName =strarr[1].Trim();
 								objPropJobs.middlename="";	
 							}
 							else if(os.Count >2)
@@ -683,20 +683,20 @@ namespace AlraDex.Business
 								{
 									if(xj == 0)
 									{
-										objPropJobs.firstName =strarr[xj].ToString().Trim();
+										objPropJobs.firstName =strarr[xj].Trim();
 									}
 									if( xj > 0 && xj < nMiddleNameLength-1)
 									{
 										for(int j= 1; j < nMiddleNameLength-1; j++)
 										{
-											midName = midName + " " + strarr[j].ToString().Trim();
+											midName = midName + " " + strarr[j].Trim();
 										}
 										objPropJobs.middlename =midName;	
 										midName ="";
 									}
 									if(xj == nMiddleNameLength-1)
 									{
-										objPropJobs.lastName =strarr[nMiddleNameLength-1].ToString().Trim();			
+										objPropJobs.lastName =strarr[nMiddleNameLength-1].Trim();			
 									}
 								}								
 							}
@@ -725,7 +725,7 @@ namespace AlraDex.Business
 						// The last four characters of column 6 are removed before parsing. A value
 						// shorter than four characters throws from Substring.
 						string strDate = strTime.Substring(0,strTime.Length-4);
-						objPropJobs.createtime = Convert.ToDateTime(strDate.ToString());
+						objPropJobs.createtime = Convert.ToDateTime(strDate);
 					}
 
 					objPropJobs.updatedUID = lid;
@@ -755,7 +755,7 @@ namespace AlraDex.Business
 							}
 							// The department list is filled from the Company column, and blank
 							// companies are left out.
-							r5["Department"] = Convert.ToString(objDataSet.Tables[0].Rows[i]["Company"].ToString());
+							r5["Department"] = objDataSet.Tables[0].Rows[i]["Company"].ToString();
 							if(objDataSet.Tables[0].Rows[i]["Company"].ToString() != "")
 							{
 								Tab.Rows.Add(r5);
@@ -1550,14 +1550,14 @@ namespace AlraDex.Business
 							os = new ArrayList(strarr);
 							if(os.Count == 1)
 							{										
-								objPropJobs.lastName =strarr[0].ToString().Trim();
+								objPropJobs.lastName =strarr[0].Trim();
 								objPropJobs.firstName = "";
 								objPropJobs.middlename="";
 							}
 							if(os.Count == 2)
 							{
-								objPropJobs.firstName =strarr[1].ToString().Trim();								
-								objPropJobs.lastName =strarr[0].ToString().Trim();
+								objPropJobs.firstName =strarr[1].Trim();								
+								objPropJobs.lastName =strarr[0].Trim();
 								objPropJobs.middlename = "";
 							}
 							else if(os.Count >2)
@@ -1567,20 +1567,20 @@ namespace AlraDex.Business
 								{
 									if(xj == 0)
 									{
-										objPropJobs.lastName =strarr[xj].ToString().Trim();
+										objPropJobs.lastName =strarr[xj].Trim();
 									}
 									if( xj > 0 && xj < nMiddleNameLength-1)
 									{
 										for(int j= 1; j < nMiddleNameLength-1; j++)
 										{
-											midName = midName + " " + strarr[j].ToString().Trim();
+											midName = midName + " " + strarr[j].Trim();
 										}
 										objPropJobs.middlename =midName;	
 										midName ="";
 									}
 									if(xj == nMiddleNameLength-1)
 									{
-										objPropJobs.firstName =strarr[nMiddleNameLength-1].ToString().Trim();					
+										objPropJobs.firstName =strarr[nMiddleNameLength-1].Trim();					
 									}
 								}								
 							}
@@ -1619,7 +1619,7 @@ namespace AlraDex.Business
 								F++;
 							}
 							string company = objDataSet.Tables[0].Rows[i]["\u00A0Company\u00A0"].ToString();
-							rowDept["Department"] = Convert.ToString(objDataSet.Tables[0].Rows[i]["\u00A0Company\u00A0"].ToString());
+							rowDept["Department"] = objDataSet.Tables[0].Rows[i]["\u00A0Company\u00A0"].ToString();
 							if (company != "")
 							{
 								Tab.Rows.Add(rowDept);

@@ -415,7 +415,7 @@ namespace AlraDex.Business
                 for (int j = 0; j < files.Length; j++)
                 {
                     f = files[j];
-                    if (f.Name.Substring(Convert.ToInt16(f.Name.Length) - 3, 3) == "wav")
+                    if (f.Name.Substring(f.Name.Length - 3, 3) == "wav")
                     {
                         intcount = intcount + 1;
                         objbnew = new FilesfromFolder();

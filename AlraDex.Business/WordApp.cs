@@ -46,11 +46,11 @@ namespace AlraDex.Business
             {
                 // This value is passed in the ConfirmConversions position of Documents.Open.
                 Object wfilename1 = false;
-                Object Oldfilename = (Object)Filename1;
+                Object Oldfilename = Filename1;
                 Word.Document docOriginal = oWordAppl.Documents.Open(ref Oldfilename, ref missing, ref wfilename1,
                                 ref missing, ref missing, ref missing, ref missing, ref missing, ref missing, ref missing,
                                 ref missing, ref missing);
-                Object Newfilename = (Object)Comparedfile;
+                Object Newfilename = Comparedfile;
                 // Unprotecting and accepting revisions only happen when the document is protected.
                 // An unprotected original keeps its pending revisions going into the compare.
                 if (docOriginal.ProtectionType != Word.WdProtectionType.wdNoProtection)
@@ -113,7 +113,7 @@ namespace AlraDex.Business
             catch (Exception ex)
             {
                 // Logs the error and rethrows it, so the caller still sees the failure.
-                CommonUtility.WriteLogFile(this.GetType().Name, "Err Message ex2:", ex.Message.ToString());
+                CommonUtility.WriteLogFile(this.GetType().Name, "Err Message ex2:", ex.Message);
                 throw ex;
             }
             finally
@@ -187,7 +187,7 @@ namespace AlraDex.Business
         public void SaveAs(string strFileName)
         {
             Object missing = System.Reflection.Missing.Value;
-            Object FileName = (Object)strFileName;
+            Object FileName = strFileName;
             oDoc.SaveAs(ref FileName, ref missing, ref missing, ref missing,
                 ref missing, ref missing, ref missing, ref missing, ref missing,
                 ref missing, ref missing);
@@ -837,7 +837,7 @@ namespace AlraDex.Business
             }
             catch (Exception ex)
             {
-                CommonUtility.WriteLogFile(this.GetType().Name, "Err Message ex3:", ex.Message.ToString());
+                CommonUtility.WriteLogFile(this.GetType().Name, "Err Message ex3:", ex.Message);
                 throw ex;
             }
         }
@@ -925,7 +925,7 @@ namespace AlraDex.Business
             }
             catch (Exception ex)
             {
-                CommonUtility.WriteLogFile(this.GetType().Name, "Err Message ex3:", ex.Message.ToString());
+                CommonUtility.WriteLogFile(this.GetType().Name, "Err Message ex3:", ex.Message);
                 throw ex;
             }
         }
@@ -952,7 +952,7 @@ namespace AlraDex.Business
             }
             catch (Exception ex)
             {
-                CommonUtility.WriteLogFile(this.GetType().Name, "Err Message ex4:",ex.Message.ToString());
+                CommonUtility.WriteLogFile(this.GetType().Name, "Err Message ex4:",ex.Message);
                 throw ex;
             }
         }
@@ -978,7 +978,7 @@ namespace AlraDex.Business
             }
             catch (Exception ex)
             {
-                CommonUtility.WriteLogFile(this.GetType().Name, "Err Message ex5:",ex.Message.ToString());
+                CommonUtility.WriteLogFile(this.GetType().Name, "Err Message ex5:",ex.Message);
                 throw ex;
             }
         }
@@ -1138,7 +1138,7 @@ namespace AlraDex.Business
             }
             catch (Exception ex)
             {
-                CommonUtility.WriteLogFile(this.GetType().Name, "Err Message ex6:", ex.Message.ToString());
+                CommonUtility.WriteLogFile(this.GetType().Name, "Err Message ex6:", ex.Message);
                 throw ex;
             }
         }
@@ -1380,7 +1380,7 @@ namespace AlraDex.Business
         /// </summary>
         protected String MonthFormat(String m, int i)
         {
-            char ch = Convert.ToChar("/");
+            char ch = '/';
             string[] dVal = dmyDate.Split(ch);
             string Mth = "";
             string year = "";
@@ -1396,18 +1396,18 @@ namespace AlraDex.Business
                 }
             }
             if (dVal[0].Length == 1) { dVal[0] = "0" + dVal[0]; }
-            if (dVal[0].ToString() == "01") { Mth = "January"; }
-            if (dVal[0].ToString() == "02") { Mth = "February"; }
-            if (dVal[0].ToString() == "03") { Mth = "March"; }
-            if (dVal[0].ToString() == "04") { Mth = "April"; }
-            if (dVal[0].ToString() == "05") { Mth = "May"; }
-            if (dVal[0].ToString() == "06") { Mth = "June"; }
-            if (dVal[0].ToString() == "07") { Mth = "July"; }
-            if (dVal[0].ToString() == "08") { Mth = "August"; }
-            if (dVal[0].ToString() == "09") { Mth = "September"; }
-            if (dVal[0].ToString() == "10") { Mth = "October"; }
-            if (dVal[0].ToString() == "11") { Mth = "November"; }
-            if (dVal[0].ToString() == "12") { Mth = "December"; }
+            if (dVal[0] == "01") { Mth = "January"; }
+            if (dVal[0] == "02") { Mth = "February"; }
+            if (dVal[0] == "03") { Mth = "March"; }
+            if (dVal[0] == "04") { Mth = "April"; }
+            if (dVal[0] == "05") { Mth = "May"; }
+            if (dVal[0] == "06") { Mth = "June"; }
+            if (dVal[0] == "07") { Mth = "July"; }
+            if (dVal[0] == "08") { Mth = "August"; }
+            if (dVal[0] == "09") { Mth = "September"; }
+            if (dVal[0] == "10") { Mth = "October"; }
+            if (dVal[0] == "11") { Mth = "November"; }
+            if (dVal[0] == "12") { Mth = "December"; }
 
             // Substring(0, 4) keeps the four-digit year and drops any time text after it. A year
             // part shorter than four characters throws.
@@ -1427,7 +1427,7 @@ namespace AlraDex.Business
                 String retdate = "";
                 if (format == "DATEM1") // MM-DD-YYYY
                 {
-                    char ch = Convert.ToChar("/");
+                    char ch = '/';
                     string[] dVal = dmyDate.Split(ch);
                     if (dVal[0].Length == 1) { dVal[0] = "0" + dVal[0]; }
                     if (dVal[1].Length == 1) { dVal[1] = "0" + dVal[1]; }
@@ -1436,7 +1436,7 @@ namespace AlraDex.Business
                 }
                 if (format == "DATEM2") // Month D, YYYY
                 {
-                    char ch = Convert.ToChar("/");
+                    char ch = '/';
                     string[] dVal = dmyDate.Split(ch);
                     retdate = dVal[0] + "/" + dVal[1] + "/" + dVal[2].Substring(0, 4);
                     // Example: "3/5/2020" gives "March 5, 2020".
@@ -1444,7 +1444,7 @@ namespace AlraDex.Business
                 }
                 if (format == "DATEM3") //MM/DD/YYYY
                 {
-                    char ch = Convert.ToChar("/");
+                    char ch = '/';
                     string[] dVal = dmyDate.Split(ch);
                     retdate = dVal[0] + "/" + dVal[1] + "/" + dVal[2].Substring(0, 4);
                     if (dVal[0].Length == 1) { dVal[0] = "0" + dVal[0]; }
@@ -1454,7 +1454,7 @@ namespace AlraDex.Business
                 }
                 if (format == "DATEM4") // MM/DD/YY
                 {
-                    char ch = Convert.ToChar("/");
+                    char ch = '/';
                     string[] dVal = dmyDate.Split(ch);
                     retdate = dVal[0] + "/" + dVal[1] + "/" + dVal[2].Substring(0, 4);
                     if (dVal[0].Length == 1) { dVal[0] = "0" + dVal[0]; }
@@ -1465,7 +1465,7 @@ namespace AlraDex.Business
                 }
                 if (format == "DATEM5") // MM-DD-YY
                 {
-                    char ch = Convert.ToChar("/");
+                    char ch = '/';
                     string[] dVal = dmyDate.Split(ch);
                     retdate = dVal[0] + "/" + dVal[1] + "/" + dVal[2].Substring(0, 4);
                     if (dVal[0].Length == 1) { dVal[0] = "0" + dVal[0]; }
@@ -1475,7 +1475,7 @@ namespace AlraDex.Business
                 }
                 if (format == "DATEM6") //Month, Day, Year 
                 {
-                    char ch = Convert.ToChar("/");
+                    char ch = '/';
                     string[] dVal = dmyDate.Split(ch);
                     string Mth = "";
                     // Only the day is padded here. MonthFormat with i = 2 pads it again and pads
@@ -1489,7 +1489,7 @@ namespace AlraDex.Business
             }
             catch (Exception ex)
             {
-                CommonUtility.WriteLogFile(this.GetType().Name, "Err Message ex7:",ex.Message.ToString());
+                CommonUtility.WriteLogFile(this.GetType().Name, "Err Message ex7:",ex.Message);
                 throw ex;
             }
         }

@@ -66,7 +66,7 @@ namespace AlraDex.Business
             }
             catch (Exception ex)
             {
-                CommonUtility.WriteLogFile(this.GetType().Name, "Err Message ex8:", ex.Message.ToString());
+                CommonUtility.WriteLogFile(this.GetType().Name, "Err Message ex8:", ex.Message);
                 throw ex;
             }
             return TemplatePath + propDemogTemp.tempname + ".dot";
@@ -121,7 +121,7 @@ namespace AlraDex.Business
             }
             catch (Exception ex)
             {
-                CommonUtility.WriteLogFile(this.GetType().Name, "Err Message ex9:", ex.Message.ToString());
+                CommonUtility.WriteLogFile(this.GetType().Name, "Err Message ex9:", ex.Message);
                 throw ex;
             }
         }
@@ -164,7 +164,7 @@ namespace AlraDex.Business
             }
             catch (Exception ex)
             {
-                CommonUtility.WriteLogFile(this.GetType().Name, "Err Message ex10:", ex.Message.ToString());
+                CommonUtility.WriteLogFile(this.GetType().Name, "Err Message ex10:", ex.Message);
                 throw ex;
             }
 
@@ -204,7 +204,7 @@ namespace AlraDex.Business
             }
             catch (Exception ex)
             {
-                CommonUtility.WriteLogFile(this.GetType().Name, "Err Message ex11:", ex.Message.ToString());
+                CommonUtility.WriteLogFile(this.GetType().Name, "Err Message ex11:", ex.Message);
                 throw ex;
             }
 
@@ -257,7 +257,7 @@ namespace AlraDex.Business
             }
             catch (Exception ex)
             {
-                CommonUtility.WriteLogFile(this.GetType().Name, "Err Message ex12:", ex.Message.ToString());
+                CommonUtility.WriteLogFile(this.GetType().Name, "Err Message ex12:", ex.Message);
                 throw ex;
             }
             return objWord;
@@ -301,7 +301,7 @@ namespace AlraDex.Business
 
             catch (Exception ex)
             {
-                CommonUtility.WriteLogFile(this.GetType().Name, "Err Message ex13:", ex.Message.ToString());
+                CommonUtility.WriteLogFile(this.GetType().Name, "Err Message ex13:", ex.Message);
                 throw ex;
             }
         }
@@ -358,15 +358,15 @@ namespace AlraDex.Business
 
             catch (Exception ex)
             {
-                CommonUtility.WriteLogFile(this.GetType().Name, "Err Message:", ex.StackTrace.ToString());
+                CommonUtility.WriteLogFile(this.GetType().Name, "Err Message:", ex.StackTrace);
                // Every exception is logged with its stack trace and rethrown.
                if (ex.Message == "This file could not be found." + "Try one or more of the following:" + "* Check the spelling of the name of the document." + "* Try a different file name." + " (D:\\AlraDexData\\Template\\Temp02.dot)")
                 {
                 }
                 else
                 {
-                    String lblSavemsg = ex.Message.ToString();
-                    String lblMessagestack = ex.StackTrace.ToString();
+                    String lblSavemsg = ex.Message;
+                    String lblMessagestack = ex.StackTrace;
                 }
 
                 if (ex.Message == "The Unprotect method or property is not available because the document is already unprotected.")

@@ -119,7 +119,7 @@ namespace AlraDex.Business
             string Name = Destination;
             string[] BufferName;
             BufferName = Name.Split(Path.DirectorySeparatorChar);
-            string FileName = BufferName[BufferName.Length - 1].ToString();
+            string FileName = BufferName[BufferName.Length - 1];
 
             FileInfo zipFile = new FileInfo(Destination + Path.DirectorySeparatorChar + FileName + ".zip");
 
