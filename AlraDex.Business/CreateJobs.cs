@@ -28,7 +28,6 @@ namespace AlraDex.Business
 		private AlraDex.Data.Generic objDataComm =new AlraDex.Data.Generic();
 		private SqlCommand cmdSqlCommand =new SqlCommand();
 		private SqlDataAdapter dAObj =new SqlDataAdapter();
-		DataSet s1 = new DataSet();
 
 		//dept table should be declared as global.
 		DataTable Dt = new DataTable();
@@ -884,7 +883,6 @@ namespace AlraDex.Business
 		public DataTable SelectDistinct(string TableName, DataTable SourceTable, string FieldName)
 		{  //(12-20-2004)
 			DataTable dt = new DataTable(TableName);
-			DataSet s2 = new DataSet();
 			dt.Columns.Add(FieldName, SourceTable.Columns[FieldName].DataType);
 			
 			object LastValue = null;
@@ -1266,7 +1264,6 @@ namespace AlraDex.Business
 					
 					if(objPropAssign.rtncode == 1)
 					{
-						DataSet ds8 = new DataSet();
 						cmd.CommandType = CommandType.StoredProcedure;
 						cmd.CommandText = "sp_dropdown_DeleteJob";
 						prmSql =cmd.Parameters.Add("@cuid",SqlDbType.Int);
@@ -1274,20 +1271,19 @@ namespace AlraDex.Business
 						prmSql =cmd.Parameters.Add("@jobno",SqlDbType.VarChar,100);
 						prmSql.Value = objPropAssign.jobno;
 									
-						ds8 = objDataComm.Get(cmd);	
+						dataset = objDataComm.Get(cmd);	
 									
-						return ds8;
+						return dataset;
 					}
 
-					DataSet ds = new DataSet();
 					cmd.CommandType = CommandType.StoredProcedure;
 					cmd.CommandText="sp_ListWaitingJobs_Department";
 					prmSql =cmd.Parameters.Add("@cuid",SqlDbType.Int);
 					prmSql.Value =objPropAssign.cuid;
 				
-					ds = objDataComm.Get(cmd);	
+					dataset = objDataComm.Get(cmd);	
 					
-					return ds;
+					return dataset;
 				}
 				if(objPropAssign.condition == 7)
 				{
@@ -1307,9 +1303,8 @@ namespace AlraDex.Business
 						prmSql =cmd.Parameters.Add("@cid",SqlDbType.Int);
 						prmSql.Value =objPropAssign.cid;
 
-						DataSet ds12 = new DataSet();
-						ds12 = objDataComm.Get(cmd);		
-						return ds12;
+						dataset = objDataComm.Get(cmd);		
+						return dataset;
 					}					
 				}
 				if(objPropAssign.condition == 10)
@@ -1593,14 +1588,12 @@ namespace AlraDex.Business
 					}
 					try
 					{
-						float  i1 = float.Parse(objDataSet.Tables[0].Rows[i]["Length"].ToString());
-						objPropJobs.length = i1;
+						objPropJobs.length = float.Parse(objDataSet.Tables[0].Rows[i]["Length"].ToString());
 					}
 					catch(Exception)
 					{
 						// If Length is missing or does not parse, it falls back to 1.
-						float i2 = 1;
-						objPropJobs.length = i2;
+						objPropJobs.length = 1;
 					}
 					try
 					{   

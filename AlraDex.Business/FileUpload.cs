@@ -121,8 +121,7 @@ namespace AlraDex.Business
             }
 
 
-            string s8 = Destination;
-            string[] splitPath = s8.Split('\\');
+            string[] splitPath = Destination.Split('\\');
 
 
 

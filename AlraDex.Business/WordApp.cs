@@ -943,12 +943,9 @@ namespace AlraDex.Business
                 object obj = Doc.CustomDocumentProperties;
                 Type objType;
                 objType = obj.GetType();
-                String parmName;
-                parmName = property;
                 object p = objType.InvokeMember("Item", BindingFlags.GetProperty, null, obj, new object[] { property });
                 Type pType = p.GetType();
-                String ret = pType.InvokeMember("Value", BindingFlags.GetProperty, null, p, new object[] { }).ToString();
-                return (ret);
+                return pType.InvokeMember("Value", BindingFlags.GetProperty, null, p, new object[] { }).ToString();
             }
             catch (Exception ex)
             {
@@ -969,12 +966,9 @@ namespace AlraDex.Business
                 object obj = oDoc.CustomDocumentProperties;
                 Type objType;
                 objType = obj.GetType();
-                String parmName;
-                parmName = property;
                 object p = objType.InvokeMember("Item", BindingFlags.GetProperty, null, obj, new object[] { property });
                 Type pType = p.GetType();
-                String ret = pType.InvokeMember("Value", BindingFlags.GetProperty, null, p, new object[] { }).ToString();
-                return (ret);
+                return pType.InvokeMember("Value", BindingFlags.GetProperty, null, p, new object[] { }).ToString();
             }
             catch (Exception ex)
             {

@@ -116,9 +116,8 @@ namespace AlraDex.Business
                 return filepath = Destination + ": Folder not found";
             }
 
-            string Name = Destination;
             string[] BufferName;
-            BufferName = Name.Split(Path.DirectorySeparatorChar);
+            BufferName = Destination.Split(Path.DirectorySeparatorChar);
             string FileName = BufferName[BufferName.Length - 1];
 
             FileInfo zipFile = new FileInfo(Destination + Path.DirectorySeparatorChar + FileName + ".zip");
