@@ -177,7 +177,7 @@ namespace AlraDex.Business
     public class PerformenceReport_Properties
     {
         private int IntSrNo;
-        private string IntUserID;
+        private string strUserID;
         private string strName;
         private string strUsermode;
         private string strJobNo;
@@ -195,11 +195,11 @@ namespace AlraDex.Business
         private string strTimetaken;
         private string strFeedback;
         private string strDictator;
-        private string IntLineCount;
+        private string strTotalLineCount;
 
 
         public int SrNo { get { return IntSrNo; } set { IntSrNo = value; } }
-        public string UserID { get { return IntUserID; } set { IntUserID = value; } }
+        public string UserID { get { return strUserID; } set { strUserID = value; } }
         public string Name { get { return strName; } set { strName = value; } }
         public string Usermode { get { return strUsermode; } set { strUsermode = value; } }
         public string JobNo { get { return strJobNo; } set { strJobNo = value; } }
@@ -217,7 +217,7 @@ namespace AlraDex.Business
         public string Timetaken { get { return strTimetaken; } set { strTimetaken = value; } }
         public string Feedback { get { return strFeedback; } set { strFeedback = value; } }
         public string Dictator { get { return strDictator; } set { strDictator = value; } }
-        public string TotalLineCount { get { return IntLineCount; } set { IntLineCount = value; } }
+        public string TotalLineCount { get { return strTotalLineCount; } set { strTotalLineCount = value; } }
 
     }
 

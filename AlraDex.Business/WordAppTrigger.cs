@@ -24,7 +24,7 @@ namespace AlraDex.Business
         string DocumentPathCompleted = ConfigurationManager.AppSettings["wordDocFinal"];
         string newFileName;
 
-        WordApp test = new WordApp();
+        WordApp wordApp = new WordApp();
 
         /// <summary>
         /// The documentPath argument is ignored; the folders come from the app settings above.
@@ -42,10 +42,10 @@ namespace AlraDex.Business
         public void UpdateTemplate(string fileName, string finalFileName)
         {
 
-            test.Open(fileName);
-            test.SaveAs(finalFileName);
+            wordApp.Open(fileName);
+            wordApp.SaveAs(finalFileName);
 
-            test.CloseAll();
+            wordApp.CloseAll();
         }
 
         /// <summary>
@@ -60,9 +60,9 @@ namespace AlraDex.Business
             try
             {
                 tempPath = TemplatePath + "CommonTemp.dot";
-                wdDoc = test.Open(tempPath);
-                test.SaveAs(TemplatePath + propDemogTemp.tempname + ".dot");
-                test.Close();
+                wdDoc = wordApp.Open(tempPath);
+                wordApp.SaveAs(TemplatePath + propDemogTemp.tempname + ".dot");
+                wordApp.Close();
             }
             catch (Exception ex)
             {
@@ -80,11 +80,11 @@ namespace AlraDex.Business
         {
             Word.Document wdDoc;
             object Password = System.Reflection.Missing.Value;
-            wdDoc = test.Open(filename);
+            wdDoc = wordApp.Open(filename);
             // Unprotect is called without checking ProtectionType, so a document that is already
             // unprotected makes Word throw.
             wdDoc.Unprotect(ref Password);
-            test.RemoveCustomProperties();
+            wordApp.RemoveCustomProperties();
             wdDoc.Protect(Word.WdProtectionType.wdAllowOnlyFormFields, ref Password, ref Password);
         }
 
@@ -99,10 +99,10 @@ namespace AlraDex.Business
             {
                 object Password = System.Reflection.Missing.Value;
                 Word.Document wdDoc;
-                wdDoc = test.Open(file);
+                wdDoc = wordApp.Open(file);
                 // The property is written before the unprotect step, so it does not depend on the
                 // document's protection.
-                test.UpdateCustDocProperty(init.ToLower(), uMode);
+                wordApp.UpdateCustDocProperty(init.ToLower(), uMode);
                 if (wdDoc.ProtectionType != Word.WdProtectionType.wdNoProtection)
                 {
                     wdDoc.Unprotect(ref Password);
@@ -116,8 +116,8 @@ namespace AlraDex.Business
                     wdDoc.ShowRevisions = false;
                 }
                 wdDoc.Protect(Word.WdProtectionType.wdAllowOnlyFormFields, ref Password, ref Password);
-                test.Save();
-                test.CloseAll();
+                wordApp.Save();
+                wordApp.CloseAll();
             }
             catch (Exception ex)
             {
@@ -142,9 +142,9 @@ namespace AlraDex.Business
 
                 BusinessUtility objsplitMod = new BusinessUtility();
                 string strfileex = objsplitMod.renamedFileName(propIsBookmark.JobNumber, "MT");
-                wdDoc = test.Open(DocumentPathQA + strfileex);
+                wdDoc = wordApp.Open(DocumentPathQA + strfileex);
 
-                test.ReadCustDocProp(wdDoc, propDemogTemp.mtInitial, propDemogTemp.tid);
+                wordApp.ReadCustDocProp(wdDoc, propDemogTemp.mtInitial, propDemogTemp.tid);
                 wdDoc.Unprotect(ref Password);
                 wdDoc.TrackRevisions = true;
                 wdDoc.AcceptAllRevisions();
@@ -155,11 +155,11 @@ namespace AlraDex.Business
                 
                 // Statistics are read while the document is protected again, before the title
                 // property changes and the save.
-                objWord = test.GetWordSatistics(wdDoc);
+                objWord = wordApp.GetWordSatistics(wdDoc);
                 
-                test.ChangeDocProperty(strAppendUser);
-                test.Save();
-                test.CloseAll();
+                wordApp.ChangeDocProperty(strAppendUser);
+                wordApp.Save();
+                wordApp.CloseAll();
 
             }
             catch (Exception ex)
@@ -188,16 +188,16 @@ namespace AlraDex.Business
                 Word.Document wdDoc;
                 BusinessUtility objsplitMod = new BusinessUtility();
                 string strfileex = objsplitMod.renamedFileName(propIsBookmark.JobNumber, "QA");
-                wdDoc = test.Open(DocumentPathSUP + strfileex);
+                wdDoc = wordApp.Open(DocumentPathSUP + strfileex);
 
-                test.ReadCustDocProp(wdDoc, propDemogTemp.mtInitial, propDemogTemp.tid);
+                wordApp.ReadCustDocProp(wdDoc, propDemogTemp.mtInitial, propDemogTemp.tid);
                 
-                objWord = test.GetWordSatistics(wdDoc);
+                objWord = wordApp.GetWordSatistics(wdDoc);
                 
-                test.ChangeDocProperty(strAppendUser);
+                wordApp.ChangeDocProperty(strAppendUser);
                 wdDoc.AcceptAllRevisions () ;
-                test.Save();
-                test.CloseAll();
+                wordApp.Save();
+                wordApp.CloseAll();
                 // The path is set only after a successful save, so callers get the SUP-folder
                 // copy.
                 objWord.strFileName = DocumentPathSUP + strfileex;
@@ -224,17 +224,17 @@ namespace AlraDex.Business
                 object Password = System.Reflection.Missing.Value;
 
                 Word.Document wdDoc;
-                wdDoc = test.Open(propIsBookmark.JobNumberTemp);
+                wdDoc = wordApp.Open(propIsBookmark.JobNumberTemp);
 
                 BusinessUtility objsplitMod = new BusinessUtility();
-                test.ReadCustDocProp(wdDoc, propDemogTemp.mtInitial, propDemogTemp.tid);
-                objWord = test.GetWordSatistics(wdDoc);
+                wordApp.ReadCustDocProp(wdDoc, propDemogTemp.mtInitial, propDemogTemp.tid);
+                objWord = wordApp.GetWordSatistics(wdDoc);
                 wdDoc.Unprotect(ref Password);
                 wdDoc.TrackRevisions = false;
 
                 wdDoc.AcceptAllRevisions();
-                test.ClearAllFromDoc(wdDoc);
-                test.DeleteDocProperty(propIsBookmark.strWdAuthor, propIsBookmark.strWdCompany);
+                wordApp.ClearAllFromDoc(wdDoc);
+                wordApp.DeleteDocProperty(propIsBookmark.strWdAuthor, propIsBookmark.strWdCompany);
 
                 string strautoTr = objsplitMod.renamedFileName(propIsBookmark.JobNumber, propDemogTemp.StrAppendUser);
 
@@ -244,8 +244,8 @@ namespace AlraDex.Business
                 string folName = objcJ.CheckFolderOrCreate(ConfigurationManager.AppSettings["wordDocFinal"], propIsBookmark.Hospital, propIsBookmark.Dictator);
                 folName = objcJ.finalFile(folName + strautoTr);
 
-                test.SaveAs(folName);
-                    test.CloseAll();
+                wordApp.SaveAs(folName);
+                    wordApp.CloseAll();
 
                     AlraDex.Data.Generic objFileUpload = new AlraDex.Data.Generic();
                     // The database records the real saved path, folName.
@@ -322,18 +322,18 @@ namespace AlraDex.Business
                 // A TemplateName equal to JobNumber marks a job whose file already exists.
                 if (propIsBookmark.TemplateName != propIsBookmark.JobNumber)
                 {
-                    wrdDoc = test.Open(pathWithFile);
+                    wrdDoc = wordApp.Open(pathWithFile);
                     BusinessUtility objsplitMod = new BusinessUtility();
                     strAppendUser = objsplitMod.renamedFileName(propIsBookmark.JobNumber,"First");
 
                     wrdDoc.Unprotect(ref Password);
-                    propDemogTemp.strKeyField = test.fillWordBookmarks(wrdDoc, propDemogTemp, propIsBookmark);
+                    propDemogTemp.strKeyField = wordApp.fillWordBookmarks(wrdDoc, propDemogTemp, propIsBookmark);
                     wrdDoc.Protect(Word.WdProtectionType.wdAllowOnlyFormFields, ref Password, ref Password);
-                    test.CreateDocProperty(propDemogTemp, strUserId);
-                    test.CreateCustDocProperty(propDemogTemp);
-                    test.SaveAs(DocumentPath + strAppendUser);
+                    wordApp.CreateDocProperty(propDemogTemp, strUserId);
+                    wordApp.CreateCustDocProperty(propDemogTemp);
+                    wordApp.SaveAs(DocumentPath + strAppendUser);
                     object objJobNo = propIsBookmark.JobNumber;
-                    test.CloseAll();
+                    wordApp.CloseAll();
                     newFileName = DocumentPath  + strAppendUser;
                 }
                 else
@@ -351,7 +351,7 @@ namespace AlraDex.Business
                         strAppendUser = objsplitMod.renamedFileName(propIsBookmark.JobNumber, "QA");
                         newFileName = DocumentPathSUP + strAppendUser ;
                     }
-                    test.Quit();
+                    wordApp.Quit();
                     
                 }
        }

@@ -203,12 +203,12 @@ namespace AlraDex.Business
     public class WordDocumentdownload_Properties
     {
         private int IntSrNo;
-        private string DateUploadedDate;
+        private string strUpdatedDate;
         private string strfilename;
         private string strstatus;
 
         public int SrNo { get { return IntSrNo; } set { IntSrNo = value; } }
-        public string UpdatedDate { get { return DateUploadedDate; } set { DateUploadedDate = value; } }
+        public string UpdatedDate { get { return strUpdatedDate; } set { strUpdatedDate = value; } }
         public string FileName { get { return strfilename; } set { strfilename = value; } }
         public string Status { get { return strstatus; } set { strstatus = value; } }
 
